@@ -1,0 +1,134 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace Quavaza
+{
+    /// <summary>
+    /// One entry in a file list: a drive, the parent-folder row, a folder or a file, told apart by
+    /// TypeCode.
+    /// </summary>
+    public class Cell
+    {
+        public enum TYPE
+        {
+            DRIVE	    // ドライブ
+            , PFOLDER	// 親フォルダー
+            , FOLDER	// フォルダー
+            , FILE	    // ファイル
+        };
+
+        /// <summary>
+        /// サムネイル
+        /// </summary>
+        public System.Drawing.Image Thum = null;
+        /// <summary>
+        /// 名前<para></para>
+        /// 親フォルダーの場合は空文字
+        /// </summary>
+        public string Name = "";
+        public string FullName = "";
+        /// <summary>
+        /// タイプ
+        /// </summary>
+        public string Type = "";
+        /// <summary>
+        /// タイプ コード
+        /// </summary>
+        public TYPE TypeCode = TYPE.FILE;
+        /// <summary>
+        /// サイズ（バイト数）
+        /// </summary>
+        public long Length = 0;
+	/// <summary>
+        /// 圧縮サイズ（バイト数）
+        /// </summary>
+        public long Length2 = 0;
+        /// <summary>
+        /// 更新日時
+        /// </summary>
+        public DateTime LastWriteTime = new DateTime(0);
+        public string Desc = "";
+
+        /// <summary>
+        /// 親フォルダ
+        /// </summary>
+        /// <param name="name"></param>
+        public Cell(string name)
+        {
+            // Only Name is set, so TypeCode stays FILE unless the caller changes it; the parent
+            // row passes an empty name.
+            this.Name = name;
+        }
+
+        //------------------------------ダイレクトリ
+        public Cell(DirectoryInfo di)
+        {
+            this.Name = di.Name;
+            this.TypeCode = TYPE.FOLDER;
+            this.FullName = di.FullName;
+        }
+        //------------------------------ファイル
+        public Cell(FileInfo fi)
+        {
+            this.Name = fi.Name;
+            this.TypeCode = TYPE.FILE;
+            this.FullName = fi.FullName;
+            this.Length = fi.Length;
+            this.LastWriteTime = fi.LastWriteTime;
+            // Each assignment overwrites the one before, so LastWriteTime ends up holding the last
+            // access time.
+            this.LastWriteTime = fi.CreationTime;
+            this.LastWriteTime = fi.LastAccessTime;
+        }
+        //-------------------------------------------
+        public string Extension
+        {
+            get
+            {
+                // Folders, drives and the parent row always give an empty extension, even when
+                // their name contains a dot.
+                if (this.TypeCode != TYPE.FILE) return "";
+                string s = System.IO.Path.GetExtension(this.FullName);
+                if (s == "") return s;
+                // The leading dot is dropped and the rest upper-cased, so "photo.Jpg" gives "JPG"
+                // and a bare "file." gives "".
+                string s2 = s.Substring(1);
+                return s2.ToUpper();
+            }
+        }
+        public System.Drawing.Image Read()
+        {
+            System.Drawing.Image image = null;
+            try
+            {
+                System.IO.FileInfo fi = new System.IO.FileInfo(FullName);
+                System.IO.FileStream fs = fi.OpenRead();
+                System.IO.BinaryReader br =
+                    new System.IO.BinaryReader(fs);
+                // The length is cast to int, so a file over int.MaxValue bytes fails the cast or
+                // the read and lands in the catch below.
+                byte[] bs = br.ReadBytes((int)fi.Length);
+                br.Close();
+
+                System.IO.MemoryStream ms =
+                    new System.IO.MemoryStream(bs);
+                // The whole file is copied into memory first, so the image is decoded from the
+                // MemoryStream and not from the file on disk.
+                if (this.Extension == "ICO")
+                    image = new System.Drawing.Icon(ms).ToBitmap();
+                else
+                    image = new System.Drawing.Bitmap(ms);
+            }
+            catch (Exception e)
+            {
+                // Any read or decode failure shows a message box and returns null, so callers must
+                // handle null.
+                MessageBox.Show("Image Read Error\n" + e.ToString(), "Quavaza Error");
+                return null;
+            }
+            return image;
+        }
+
+    }//end of class Cell
+}
