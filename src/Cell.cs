@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 
@@ -131,4 +132,40 @@ namespace Quavaza
         }
 
     }//end of class Cell
+
+    //------------------------------ソートキー（同じ値は名前順）
+    public class NameKey : IComparer<Cell>
+    {
+        public int Compare(Cell x, Cell y)
+        {
+            return string.Compare(x.Name, y.Name, StringComparison.CurrentCultureIgnoreCase);
+        }
+    }
+    public class TypeKey : IComparer<Cell>
+    {
+        public int Compare(Cell x, Cell y)
+        {
+            int r = string.Compare(x.Type, y.Type, StringComparison.CurrentCultureIgnoreCase);
+            if (r == 0) r = new NameKey().Compare(x, y);
+            return r;
+        }
+    }
+    public class SizeKey : IComparer<Cell>
+    {
+        public int Compare(Cell x, Cell y)
+        {
+            int r = x.Length.CompareTo(y.Length);
+            if (r == 0) r = new NameKey().Compare(x, y);
+            return r;
+        }
+    }
+    public class DateKey : IComparer<Cell>
+    {
+        public int Compare(Cell x, Cell y)
+        {
+            int r = x.LastWriteTime.CompareTo(y.LastWriteTime);
+            if (r == 0) r = new NameKey().Compare(x, y);
+            return r;
+        }
+    }
 }

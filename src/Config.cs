@@ -12,6 +12,21 @@ namespace Quavaza
         public string Name;
         public string FullPath;
     }
+    public class PageInfo
+    {
+        public List<Filer> Filers = new List<Filer>();       // フィラー
+        public string PageLayoutFormat = "0";                 // フィラーの配置
+        public List<int> Distance = new List<int>();         // スプリッター位置
+        public Filer filer0 = null;                           // アクティブフィラー
+    }
+    public class UserBtn
+    {
+        public string Name;
+        public string Command;
+    }
+    public class UserMenu : UserBtn
+    {
+    }
     /**********************************************************************/
     public class Config
     {

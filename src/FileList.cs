@@ -931,7 +931,7 @@ namespace Quavaza
                 if (s.Type == Lang.TYPE_DRIVE)
                 {
                     MessageBox.Show(
-                        mLang.GetValue("WNotSelectDrive:"),
+                        mLang.GetValue("WNotSelectDrive"),
                         mLang.GetValue("Quavaza Warning"));
                     return;
                 }
@@ -2591,7 +2591,9 @@ namespace Quavaza
 		    mDispMax = mColMax * mRowMax;
 		
 		    // 横スクロールバー
-		    hScrollBar.Visible = false;
+		    // Visible is set once, after the rows are counted: Mono repaints this control at once
+		    // on every change of Visible, so hiding and showing the bar on each paint never ends.
+		    bool swHBar = false;
 		    if (mFiler.DispMode == 0)
 		    {
 			    // The bar covers the bottom, so one row fewer counts as visible. With Maximum
@@ -2603,11 +2605,12 @@ namespace Quavaza
 				    hScrollBar.Maximum = mCellW;
 				    hScrollBar.LargeChange = this.ClientSize.Width;
 				    hScrollBar.SmallChange = 10;
-				    hScrollBar.Visible = true;
+				    swHBar = true;
 				    mRowMax--;
 				    mDispMax = mDispMax - mColMax;
 			    }
 		    }
+		    hScrollBar.Visible = swHBar;
 
 		    // Without the bar there is no horizontal offset.
 		    if (hScrollBar.Visible == false)
@@ -4116,6 +4119,9 @@ namespace Quavaza
             this.toolStripMenuItem5 = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem6 = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem7 = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuSplitX = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuSplitY = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuColseFiler = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem23 = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem9 = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem13 = new System.Windows.Forms.ToolStripMenuItem();
@@ -4151,6 +4157,7 @@ namespace Quavaza
             this.MenuUM = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator9 = new System.Windows.Forms.ToolStripSeparator();
             this.toolStripMenuItem27 = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuFileTikan = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator8 = new System.Windows.Forms.ToolStripSeparator();
             this.toolStripMenuItem28 = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripSeparator();
@@ -4188,6 +4195,7 @@ namespace Quavaza
             this.toolStripMenuItemUM,
             this.toolStripSeparator9,
             this.toolStripMenuItem27,
+            this.menuFileTikan,
             this.toolStripSeparator8,
             this.toolStripMenuItem28,
             this.toolStripMenuItem2,
@@ -4206,7 +4214,10 @@ namespace Quavaza
             this.toolStripMenuItem4.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripMenuItem5,
             this.toolStripMenuItem6,
-            this.toolStripMenuItem7});
+            this.toolStripMenuItem7,
+            this.menuSplitX,
+            this.menuSplitY,
+            this.menuColseFiler});
             this.toolStripMenuItem4.Name = "toolStripMenuItem4";
             this.toolStripMenuItem4.Size = new System.Drawing.Size(180, 22);
             this.toolStripMenuItem4.Text = "レイアウト";
@@ -4231,6 +4242,27 @@ namespace Quavaza
             this.toolStripMenuItem7.Size = new System.Drawing.Size(142, 22);
             this.toolStripMenuItem7.Text = "ビュー";
             this.toolStripMenuItem7.Click += new System.EventHandler(this.menuOpenView_Click);
+            // 
+            // menuSplitX
+            // 
+            this.menuSplitX.Name = "menuSplitX";
+            this.menuSplitX.Size = new System.Drawing.Size(142, 22);
+            this.menuSplitX.Text = "横分割";
+            this.menuSplitX.Click += new System.EventHandler(this.menuSplitX_Click);
+            // 
+            // menuSplitY
+            // 
+            this.menuSplitY.Name = "menuSplitY";
+            this.menuSplitY.Size = new System.Drawing.Size(142, 22);
+            this.menuSplitY.Text = "縦分割";
+            this.menuSplitY.Click += new System.EventHandler(this.menuSplitY_Click);
+            // 
+            // menuColseFiler
+            // 
+            this.menuColseFiler.Name = "menuColseFiler";
+            this.menuColseFiler.Size = new System.Drawing.Size(142, 22);
+            this.menuColseFiler.Text = "ペインを閉じる";
+            this.menuColseFiler.Click += new System.EventHandler(this.menuColseFiler_Click);
             // 
             // toolStripMenuItem23
             // 
@@ -4482,6 +4514,13 @@ namespace Quavaza
             this.toolStripMenuItem27.Text = "ファイル名変更";
             this.toolStripMenuItem27.Click += new System.EventHandler(this.menuReName_Click);
             // 
+            // menuFileTikan
+            // 
+            this.menuFileTikan.Name = "menuFileTikan";
+            this.menuFileTikan.Size = new System.Drawing.Size(180, 22);
+            this.menuFileTikan.Text = "ファイル置換";
+            this.menuFileTikan.Click += new System.EventHandler(this.menuFileTikan_Click);
+            // 
             // toolStripSeparator8
             // 
             this.toolStripSeparator8.Name = "toolStripSeparator8";
@@ -4570,6 +4609,9 @@ namespace Quavaza
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem5;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem6;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem7;
+        private System.Windows.Forms.ToolStripMenuItem menuSplitX;
+        private System.Windows.Forms.ToolStripMenuItem menuSplitY;
+        private System.Windows.Forms.ToolStripMenuItem menuColseFiler;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuDispMode;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem21;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem23;
@@ -4594,6 +4636,7 @@ namespace Quavaza
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem26;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator6;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem27;
+        private System.Windows.Forms.ToolStripMenuItem menuFileTikan;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator8;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem28;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;

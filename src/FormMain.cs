@@ -61,11 +61,11 @@ namespace Quavaza {
                     continue;
                 }
                 if (u=="f0" || u=="F0") {
-                    mFilerDir0=v.ToUpper();
+                    mFilerDir0=v;
                     continue;
                 }
                 if (u=="f1" || u=="F1") {
-                    mFilerDir1=v.ToUpper();
+                    mFilerDir1=v;
                     continue;
                 }
             }
@@ -582,7 +582,7 @@ namespace Quavaza {
             }
             if (cmdms[0]=="BAT") {
                 if (cmdms.Length<2) return false;
-                string prog_=cmdms[1];
+                string prog_=cmd.Split(' ')[1];	// プログラム名は大文字にしない
                 string prm_="";
                 if (cmdms.Length>2) {
                     if (cmdms[2]=="%F") {
@@ -596,9 +596,9 @@ namespace Quavaza {
                         }
                         try {
                             ProcessStartInfo psi=new ProcessStartInfo(prog_);
-                            // ArgumentList passes the first selected file as one argument, so
+                            // The first selected file is passed as one quoted argument, so
                             // spaces in its path are kept together.
-                            psi.ArgumentList.Add(prm_);
+                            psi.Arguments="\""+prm_+"\"";
                             System.Diagnostics.Process.Start(psi);
                         }
                         catch(Exception ex) {

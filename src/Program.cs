@@ -18,4 +18,15 @@ namespace Quavaza
             Application.Run(new FormMain());
         }
     }
+    /// <summary>
+    /// net48 ではソースジェネレーターが作らないので、同じ初期化をここで行う。
+    /// </summary>
+    internal static class ApplicationConfiguration
+    {
+        public static void Initialize()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+        }
+    }
 }

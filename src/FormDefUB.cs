@@ -1,0 +1,11 @@
+using System;
+using System.Windows.Forms;
+
+namespace Quavaza
+{
+    // SKELETON: to be written (issue 6)
+    public class FormDefUB : Form
+    {
+        public FormDefUB(Config conf) { }
+    }
+}
