@@ -44,6 +44,25 @@ namespace Quavaza.Tests
             f.menuExit_Click(null, EventArgs.Empty);
         }
 
+        /// <summary>Clicks a context-menu item of a control, e.g. Menu(list, "レイアウト", "閉じる").</summary>
+        public static void Menu(Control c, params string[] path)
+        {
+            ToolStripItemCollection items = c.ContextMenuStrip.Items;
+            ToolStripMenuItem item = null;
+            foreach (string text in path)
+            {
+                item = items.OfType<ToolStripMenuItem>().First(i => i.Text == text);
+                items = item.DropDownItems;
+            }
+            item.PerformClick();
+        }
+
+        /// <summary>The head line of a pane.</summary>
+        public static string Head(Filer filer)
+        {
+            return filer.Controls.OfType<Label>().First().Text;
+        }
+
         public static Filer Filer(FormMain f, int i = 0)
         {
             return f.mConfig.Pages[0].Filers[i];
