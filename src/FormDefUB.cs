@@ -82,17 +82,9 @@ namespace Quavaza
                 listView1.Items.Add(new ListViewItem(new string[] { ub.Name, ub.Command }));
         }
 
-        /// <summary>
-        /// n 番目（-1 は末尾に追加）を name と command にする。Config.txt に「名前=コマンド」で
-        /// 保存されるので、空の名前や「=」を含む名前は受け付けない。
-        /// </summary>
+        // n 番目（-1 は末尾に追加）を name と command にする
         public void SetEntry(int n, string name, string command)
         {
-            if (name == "" || name.Contains("="))
-            {
-                MessageBox.Show("名前が空か「=」を含んでいます！", "Quavaza Warning");
-                return;
-            }
             UserBtn ub = NewEntry();
             ub.Name = name;
             ub.Command = command;
