@@ -321,10 +321,10 @@ namespace Quavaza
                         continue;
                     }
                 }
-                // The folder and file name are joined with a backslash. Only the extension changes
-                // from the source name.
-                string fnameout = this.textBoxDirName.Text + "\\" +
-                    Path.GetFileNameWithoutExtension(wFileName) + "." + wExt;
+                // Only the extension changes from the source name. Path.Combine, because GDI+ on
+                // Mono takes the path as it is (MONO_IOMAP does not reach it).
+                string fnameout = Path.Combine(this.textBoxDirName.Text,
+                    Path.GetFileNameWithoutExtension(wFileName) + "." + wExt);
 
                 if (File.Exists(fnameout))
                 {
@@ -364,7 +364,7 @@ namespace Quavaza
                         int j=1;
                         for(;j<100;j++)
                         {
-                            fnameout = wDir + "\\" + wName1 + "_" + j.ToString() + wExtension;
+                            fnameout = Path.Combine(wDir, wName1 + "_" + j.ToString() + wExtension);
                             if (!File.Exists(fnameout))
                             {
                                 break ;
