@@ -130,6 +130,11 @@ public class FormPrint : Form
         // Unlike the paper sources below, this selection assumes the printer reports at least one
         // paper size.
         ComboBoxPaperSize.SelectedIndex = 0;
+        // Mono lists a 0 x 0 "Custom" size first for CUPS printers, which cannot be previewed, so
+        // the printer's default size is selected when it is in the list.
+        for( int i = 0; i < ComboBoxPaperSize.Items.Count; i++ ){
+            if( ((PaperSize)ComboBoxPaperSize.Items[i]).PaperName == PDoc.DefaultPageSettings.PaperSize.PaperName ) ComboBoxPaperSize.SelectedIndex = i;
+        }
 
         LabelPaperSource            = new System.Windows.Forms.Label();
         LabelPaperSource.AutoSize   = true;
@@ -533,6 +538,8 @@ public class FormPrint : Form
         // is included. Because this button's DialogResult is OK, the form closes once this handler
         // returns.
         this.SetPrintDocument();
+        // On Mono the preview leaves its own controller in the document, so a printing one is set.
+        this.PDoc.PrintController = new PrintControllerWithStatusDialog( new StandardPrintController() );
         this.PDoc.Print();
     }
 

@@ -164,7 +164,7 @@ namespace Quavaza
             this.numericUpDownQuality.Size = new System.Drawing.Size(this.Font.Height * 5, this.Font.Height);
             // NumericUpDown keeps its default range of 0 to 100, so the quality passed to the
             // encoders stays in that range.
-            this.numericUpDownQuality.Text = "90";
+            this.numericUpDownQuality.Value = 90;   // Value, not Text: Mono does not read Text back into Value.
             this.Controls.Add(this.numericUpDownQuality);
 
             

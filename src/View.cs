@@ -26,22 +26,20 @@ namespace Quavaza
         static PictureBoxSizeMode[] mSizeModes = { PictureBoxSizeMode.Zoom, PictureBoxSizeMode.CenterImage,
             PictureBoxSizeMode.StretchImage, PictureBoxSizeMode.Normal, PictureBoxSizeMode.AutoSize };
 
-        // 画像処理：ImageConvert の公開メソッドごとのメニュー名と、数値パラメーターの問いと初期値
-        static string[] mFilterNames = { "グレースケール", "YUV 変換", "２値化", "YUV→RGB", "彩度",
-            "色反転", "平滑化／輪郭", "エッジ強調（色別）", "エッジ抽出", "モザイク", "明るさ", "ドット絵化" };
-        static string[][] mFilterParams = {
-            new string[] { },
-            new string[] { "種類（0 Y 1 U 2 V 3 YUV）", "1" },
-            new string[] { "しきい値（0～255）", "127" },
-            new string[] { },
-            new string[] { "彩度（-10～10）", "5" },
-            new string[] { },
-            new string[] { "モード（0 平滑化 1 輪郭）", "1", "Y のみ（0 いいえ 1 はい）", "0" },
-            new string[] { "モード（0～2）", "2", "Y のみ（0 いいえ 1 はい）", "0" },
-            new string[] { "モード（0～4）", "2" },
-            new string[] { "ブロックの大きさ（1 以上）", "8" },
-            new string[] { "明るさ（-255～255）", "32" },
-            new string[] { "倍率（1 以上）", "2" },
+        // 画像処理：ImageConvert の公開メソッドごとに、メニュー名と数値パラメーターの問いと初期値
+        static string[][] mFilters = {
+            new string[] { "グレースケール" },
+            new string[] { "YUV 変換", "種類（0 Y 1 U 2 V 3 YUV）", "1" },
+            new string[] { "２値化", "しきい値（0～255）", "127" },
+            new string[] { "YUV→RGB" },
+            new string[] { "彩度", "彩度（-10～10）", "5" },
+            new string[] { "色反転" },
+            new string[] { "平滑化／輪郭", "モード（0 平滑化 1 輪郭）", "1", "Y のみ（0 いいえ 1 はい）", "0" },
+            new string[] { "エッジ強調（色別）", "モード（0～2）", "2", "Y のみ（0 いいえ 1 はい）", "0" },
+            new string[] { "エッジ抽出", "モード（0～4）", "2" },
+            new string[] { "モザイク", "ブロックの大きさ（1 以上）", "8" },
+            new string[] { "明るさ", "明るさ（-255～255）", "32" },
+            new string[] { "ドット絵化", "倍率（1 以上）", "2" },
         };
 
         public View()
@@ -68,8 +66,8 @@ namespace Quavaza
                 menuLabelMode.DropDownItems.Add(s, null, menuLabelMode_Click);
             foreach (string s in new string[] { "左上", "右上", "左下", "右下" })
                 menuLabelAncher.DropDownItems.Add(s, null, menuLabelAncher_Click);
-            foreach (string s in mFilterNames)
-                menuImageConvert.DropDownItems.Add(s, null, menuImageConvert_Click);
+            foreach (string[] s in mFilters)
+                menuImageConvert.DropDownItems.Add(s[0], null, menuImageConvert_Click);
 
             SetScaleMode();
             DispLabel();
@@ -102,7 +100,10 @@ namespace Quavaza
                     }
                     else
                         ms = new MemoryStream(File.ReadAllBytes(fileName));
-                    im = new Bitmap(ms);
+                    // Mono の GDI+ は読み込んだままの画像を等倍で画面いっぱいに描くと何も描かないので写しを表示する
+                    using (ms)
+                    using (Bitmap b = new Bitmap(ms))
+                        im = new Bitmap(b);
                     FileInfo fi = new FileInfo(fileName);
                     mInfo = fi.Length.ToString("#,0") + " バイト\n" + fi.LastWriteTime.ToString();
                 }
@@ -163,6 +164,7 @@ namespace Quavaza
                         }
                     }
                     g.DrawImage(buf, 0, 0, w, h);
+                    Application.DoEvents();     // Mono は描いたものをここで画面に送る
                     Thread.Sleep(30);
                 }
             }
@@ -228,11 +230,11 @@ namespace Quavaza
         {
             if (pictureBox1.Image == null) return;
             int no = menuImageConvert.DropDownItems.IndexOf((ToolStripItem)sender);
-            string[] q = mFilterParams[no];
+            string[] q = mFilters[no];
             string[] texts = new string[q.Length / 2];
             for (int i = 0; i < texts.Length; i++)
             {
-                FormTextInput f = new FormTextInput(q[i * 2], q[i * 2 + 1]);
+                FormTextInput f = new FormTextInput(q[i * 2 + 1], q[i * 2 + 2]);
                 DialogResult r = f.ShowDialog();
                 texts[i] = f.InputText;
                 f.Dispose();
@@ -274,8 +276,9 @@ namespace Quavaza
             Check(menuLabelAncher, mFiler.mImageLabelAncher);
 
             Image im = pictureBox1.Image;
-            label1.Visible = im != null && mFiler.mImageLabelDispMode != 0;
-            if (!label1.Visible) return;
+            bool show = im != null && mFiler.mImageLabelDispMode != 0;
+            label1.Visible = show;
+            if (!show) return;
             label1.Text = Path.GetFileName(mFileName);
             if (mFiler.mImageLabelDispMode == 2)
                 label1.Text += "\n" + im.Width + " x " + im.Height + "\n" + mInfo;

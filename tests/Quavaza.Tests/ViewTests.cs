@@ -120,20 +120,25 @@ namespace Quavaza.Tests
         }
 
         [Fact]
-        public void PrintWritesThePictureToThePrinter()
+        public void PrintPreviewsThenWritesThePictureToThePrinter()
         {
             string d = App.NewDir();
             string pdfs = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
-            int before = Directory.Exists(pdfs) ? Directory.GetFiles(pdfs, "*.pdf").Length : 0;
+            Func<string[]> list = () => Directory.Exists(pdfs) ? Directory.GetFiles(pdfs, "*.pdf") : new string[0];
+            string[] before = list();
             string file = App.Picture(d, "print.png", 60, 40, Color.Green);
             FormMain f = App.Start(null, "f0=" + d);
             Show(f, file);
             FormPrint p = new FormPrint(App.Filer(f));
             p.Show();
-            Protected(p, "OnActivated", EventArgs.Empty);   // 窓マネージャーがないので自分で
+            Protected(p, "OnActivated", EventArgs.Empty);   // no window manager activates it here
+            p.Controls.OfType<Button>().Single(b => b.Text == f.mLang.GetValue("ButtonPrintPreview")).PerformClick();
+            Application.DoEvents();     // paints the preview
             ((Button)p.AcceptButton).PerformClick();
             p.Close();
-            Assert.True(WaitFor(() => Directory.Exists(pdfs) && Directory.GetFiles(pdfs, "*.pdf").Length > before));
+            Assert.True(WaitFor(() => list().Length > before.Length));
+            Thread.Sleep(500);
+            Assert.Contains("/Image", File.ReadAllText(list().Except(before).Single()));
             App.Exit(f);
         }
 
@@ -144,7 +149,7 @@ namespace Quavaza.Tests
             string file = App.Picture(d, "s.bmp", 20, 10, Color.Red);
             FormMain f = App.Start(null, "f0=" + d);
             View v = Show(f, file);
-            Assert.Null(v.ImageFilter(5, new string[0]));    // 色反転：保存されるのはこの画像
+            Assert.Null(v.ImageFilter(5, new string[0]));    // reversed: the picture that is saved
             foreach (string format in new[] { ": PNG", ": JPEG", ": webp" })
             {
                 FormSaveImage s = new FormSaveImage(v);
