@@ -539,9 +539,11 @@ namespace Quavaza
 
             // Every press on a selected cell starts a drag. DoDragDrop returns only after the drop
             // or cancel, so a plain click ends as a drop onto this control, and FileList_DragDrop
-            // turns a drop on the pressed cell into the click. swDragDrop stays true until the
+            // turns a drop on the pressed cell into the click. Mono drops nothing when the button
+            // is let go unmoved, so the click is done here. swDragDrop stays true until the
             // next release, so OnMouseMove does no rubber-band selection meanwhile.
-            DoDragDrop(obj, DragDropEffects.Move | DragDropEffects.Copy);
+            if (DoDragDrop(obj, DragDropEffects.Move | DragDropEffects.Copy) == DragDropEffects.None)
+                MouseUpFunc(idx, e.X);
             swDragDrop = true;
 
         }
@@ -812,8 +814,9 @@ namespace Quavaza
             string[] selectFiles = (string[])e.Data.GetData(DataFormats.FileDrop);
 
             int mode = 1;	// 移動
-            // Bit 8 of KeyState is the Ctrl key.
-            if ((e.KeyState & 8) == 8)	// Ctrlキー
+            // Bit 8 of KeyState is the Ctrl key. Mono leaves KeyState 0, so the keyboard is asked
+            // too.
+            if ((e.KeyState & 8) == 8 || (ModifierKeys & Keys.Control) == Keys.Control)	// Ctrlキー
                 mode = 2;	// コピー
 
             // swDropFun swaps the defaults: a plain drop copies and a Ctrl-drop moves.
@@ -1996,7 +1999,7 @@ namespace Quavaza
                         item["VolumeName"]?.ToString() + " " +
                         item["Description"]?.ToString();
                     a = new Cell(wk);
-                    a.FullName = item["Name"]?.ToString() + "\\";
+                    a.FullName = item["Name"]?.ToString() + Path.DirectorySeparatorChar;
                     a.Type = Lang.TYPE_DRIVE;
                     a.TypeCode = Cell.TYPE.DRIVE;
 
@@ -2089,15 +2092,16 @@ namespace Quavaza
                 mSelectedList.Clear();
                 if (mCurrentIndex >= 0) mSelectedList.Add(mCurrentIndex);
 
-                Disp();
-                ListEnter(false);
-
                 if (mFiler.mDirName != dirName || swRefresh == true)
                 {
                     mFiler.mDirName = dirName;
                     if (mFiler.mDirTree != null)
                         mFiler.mDirTree.SetCurrent(dirName);
                 }
+
+                // 見出しは mDirName で決まるので、それを替えてから描く
+                Disp();
+                ListEnter(false);
 
                 Focus(); // ドラッグドロップ動作タイミングの都合上Filerでもフォーカスしているがこの位置にも必要
 
@@ -2355,9 +2359,6 @@ namespace Quavaza
                 mSelectedList.Clear();
                 if (mCurrentIndex >= 0) mSelectedList.Add(mCurrentIndex);
 
-                Disp();
-                ListEnter(false);
-
                 if (mFiler.mDirName != dirName || swRefresh == true)
                 {
                     mFiler.mDirName = dirName;
@@ -2365,6 +2366,9 @@ namespace Quavaza
                     if (mFiler.mDirTree != null)
                         mFiler.mDirTree.SetCurrent(dirName);
                 }
+
+                Disp();
+                ListEnter(false);
 
                 mFiler.SetFilerHead(mList);
                 Focus();
@@ -2806,10 +2810,9 @@ namespace Quavaza
 
 			    Image img = null;
 			    Cell t = mList[idx];
-				// CellPaint runs on the UI thread and on the thumbnail thread, so the cell is
-				// locked while its Thum and fields are read and drawn. Both exits release it: the
-				// thumbnail branch just before its return, and the list branch before the row
-				// line. Any new return in between needs its own Monitor.Exit.
+				// The cell is locked while its Thum and fields are read and drawn. Both exits
+				// release it: the thumbnail branch just before its return, and the list branch
+				// before the row line. Any new return in between needs its own Monitor.Exit.
 				Monitor.Enter(t);
 			    s = Lang.GetFileType(t.Type);
 
@@ -2935,7 +2938,7 @@ namespace Quavaza
 				    int hxDate = hx + mDateX;
 				    g.FillRectangle(brushBack, hxDate - 1, hy, mFiler.DateW + 2, mCellH);
 				    // For drives the date column shows the free space.
-				    if (s == Lang.TYPE_DRIVE)
+				    if (t.Type == Lang.TYPE_DRIVE)
 				    {
 					    if (t.Length2 > 0)
 					    {
@@ -2989,6 +2992,9 @@ namespace Quavaza
             // 拡張子に対応するレジストリキーを取得する
             string shellKeyName = (string)findExtKey.GetValue("");
             findExtKey.Close();
+            // 種類名が無いと "\shell\..." になり、Mono の OpenSubKey は null を返さず例外になる
+            if (shellKeyName == null)
+                return ("");
 
             // 拡張子に対応するレジストリキーが見つかったら、その下のshell\\openコマンドを探す
             Microsoft.Win32.RegistryKey findShellKey = Registry.ClassesRoot.OpenSubKey(string.Format("{0}\\shell\\{1}\\command", shellKeyName, extra));
@@ -3021,7 +3027,6 @@ namespace Quavaza
             int hh = mStartRow * mColMax;
             int id = hh;
 
-            Graphics g = CreateGraphics();
             int kk = 1;
             for (i = 0; i < (n * 2); i++)
             {
@@ -3049,13 +3054,13 @@ namespace Quavaza
                     if (c.Thum == null) // サムネイル未作成
                     {
                         ThumMake0(c);
-                        CellPaint(g, id);
+                        // On Mono a second thread drawing on the window garbles it, so the UI
+                        // thread paints the cell.
+                        BeginInvoke(new Action<int>(DispCell), id);
                     }
                 }
                 id = id + kk;
             }
-
-            g.Dispose();
         }
 
         //----------------------------------------------
@@ -3717,9 +3722,9 @@ namespace Quavaza
             SwThreadEnd = true;
             ThreadThumMake.Join();
 
-            // The working directory is switched to the image folder, so images are saved under
-            // plain file names and the page refers to them by relative paths.
-            string pname = htmlname + "\\QuavazaFileListThum";
+            // The image folder sits beside the page. The working directory is switched to it, so
+            // images are saved under plain file names; the page refers to them inside it.
+            string pname = Path.GetDirectoryName(htmlname) + "\\QuavazaFileListThum";
             System.IO.Directory.CreateDirectory(pname);
             System.IO.Directory.SetCurrentDirectory(pname);
 
@@ -3803,7 +3808,7 @@ namespace Quavaza
                     {
                         sw.WriteLine("<TD>");
                     if (c.Thum != null)
-                        sw.WriteLine("<IMAGE SRC=\"" + jpgfile + "\">");
+                        sw.WriteLine("<IMAGE SRC=\"QuavazaFileListThum/" + jpgfile + "\">");
                         sw.WriteLine("</TD>");
                     }
 

@@ -365,7 +365,7 @@ namespace Quavaza
 							FileInfo f2 = new FileInfo(df);
 							// When the source is not newer than the existing file, the file is
 							// skipped.
-							if(f1.LastWriteTime >= f2.LastWriteTime)
+							if(f1.LastWriteTime <= f2.LastWriteTime)
 							{
 								SrcFiles.Items.RemoveAt(0);
 								ProgressBar1.Value = ProgressBar1.Value + 1;

@@ -321,9 +321,9 @@ namespace Quavaza
                         continue;
                     }
                 }
-                // The folder and file name are joined with a backslash. Only the extension changes
-                // from the source name.
-                string fnameout = this.textBoxDirName.Text + "\\" +
+                // The folder and file name are joined with the system's separator, since GDI+ on
+                // Mono takes no backslash paths. Only the extension changes from the source name.
+                string fnameout = this.textBoxDirName.Text + Path.DirectorySeparatorChar +
                     Path.GetFileNameWithoutExtension(wFileName) + "." + wExt;
 
                 if (File.Exists(fnameout))
@@ -364,7 +364,7 @@ namespace Quavaza
                         int j=1;
                         for(;j<100;j++)
                         {
-                            fnameout = wDir + "\\" + wName1 + "_" + j.ToString() + wExtension;
+                            fnameout = wDir + Path.DirectorySeparatorChar + wName1 + "_" + j.ToString() + wExtension;
                             if (!File.Exists(fnameout))
                             {
                                 break ;

@@ -1,0 +1,376 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Quavaza.Tests
+{
+    /// <summary>
+    /// The file list's jobs. Where a job ends in a modal dialog, the test calls that dialog's own
+    /// methods: OK_Click, its buttons, or OnActivated (which a dialog runs once shown under a
+    /// window manager) through the small subclasses below.
+    /// </summary>
+    public class FileListTests
+    {
+        class Delete : FormFileDelete
+        {
+            public Delete(Filer f, string[] files) : base(f, files) { }
+            public void Activated() { Show(); OnActivated(EventArgs.Empty); }
+        }
+
+        class SaveImage : FormSaveImage
+        {
+            public SaveImage(string[] files) : base(files) { }
+            public void Activated() { Show(); OnActivated(EventArgs.Empty); }
+        }
+
+        class Brouse : FormBrouse
+        {
+            public void Activated() { Show(); OnActivated(EventArgs.Empty); }
+        }
+
+        // Clicks the file list's context menu item reached through the given texts.
+        static void Menu(FileList fl, params string[] path)
+        {
+            ToolStripItemCollection items = fl.ContextMenuStrip.Items;
+            ToolStripMenuItem item = null;
+            foreach (string t in path)
+            {
+                item = items.OfType<ToolStripMenuItem>().First(i => i.Text == t);
+                items = item.DropDownItems;
+            }
+            item.PerformClick();
+        }
+
+        static void Click(Control form, Func<Button, bool> which)
+        {
+            form.Controls.OfType<Button>().First(which).PerformClick();
+        }
+
+        // A new folder holding the given files ("name" or "name=text"; a name ending in / is a folder).
+        static string Folder(params string[] files)
+        {
+            string d = App.NewDir();
+            foreach (string s in files)
+            {
+                string[] p = s.Split('=');
+                if (p[0].EndsWith("/")) Directory.CreateDirectory(Path.Combine(d, p[0]));
+                else File.WriteAllText(Path.Combine(d, p[0]), p.Length > 1 ? p[1] : "");
+            }
+            return d;
+        }
+
+        static Bitmap Paint(FileList fl)
+        {
+            Bitmap b = new Bitmap(fl.Width, fl.Height);
+            fl.DrawToBitmap(b, new Rectangle(0, 0, b.Width, b.Height));
+            return b;
+        }
+
+        static string[] Names(FileList fl)
+        {
+            return fl.mList.Skip(1).Select(c => c.Name).ToArray();
+        }
+
+        static void Select(FileList fl, params string[] names)
+        {
+            fl.mSelectedList.Clear();
+            foreach (string n in names) fl.mSelectedList.Add(fl.mList.FindIndex(c => c.Name == n));
+            fl.mCurrentIndex = fl.mSelectedList[0];
+        }
+
+        [Fact]
+        public void DriveList()
+        {
+            FormMain f = App.Start(null, "f0=Top");
+            f.Width = 1200;
+            FileList fl = App.Filer(f).mFileList;
+            Cell root = fl.mList.Single(c => c.FullName == "/");
+            Assert.True(root.Length > 0 && root.Length2 > 0 && root.Thum != null);
+
+            // The date column shows the free space: white text on the selected row's blue.
+            Filer F = App.Filer(f);
+            int h = fl.Font.Height + 6, x = h + F.NameW + F.TypeW + F.SizeW + 6;
+            using (Bitmap b = Paint(fl))
+                Assert.Contains(Enumerable.Range(x, F.DateW), i => b.GetPixel(i, h + h / 2).GetBrightness() > 0.9);
+
+            fl.mCurrentIndex = fl.mList.IndexOf(root);
+            fl.ListEnter(true);
+            Assert.Equal("/", F.mDirName);
+            Assert.Contains(fl.mList, c => c.Name == "tmp");
+            App.Exit(f);
+        }
+
+        [Fact]
+        public void Sort()
+        {
+            string d = Folder("b=123", "a.dat=1", "c.txt=12", "sub/");
+            FormMain f = App.Start(null, "f0=" + d);
+            FileList fl = App.Filer(f).mFileList;
+            Paint(fl).Dispose();    // "b" has no extension: its icon lookup once threw on Mono
+            Menu(fl, "並べ替え", "サイズ");
+            Assert.Equal(new[] { "sub", "a.dat", "c.txt", "b" }, Names(fl));
+            Menu(fl, "並べ替え", "昇順");
+            Assert.Equal(new[] { "sub", "b", "c.txt", "a.dat" }, Names(fl));
+            Menu(fl, "並べ替え", "種類");
+            Assert.Equal(new[] { "sub", "b", "a.dat", "c.txt" }, Names(fl));
+            Assert.False(App.Filer(f).SortReverse);
+            App.Exit(f);
+        }
+
+        [Fact]
+        public void Columns()
+        {
+            FormMain f = App.Start(null, "f0=" + Folder("a.txt"));
+            FileList fl = App.Filer(f).mFileList;
+            Control x1 = fl.Controls["X1"], x2 = fl.Controls["X2"], x3 = fl.Controls["X3"];
+            int w = x3.Left - x2.Left;
+            Menu(fl, "表示項目", "種類");
+            Assert.False(App.Filer(f).ColumType);
+            Assert.False(x2.Visible);
+            Assert.Equal(x1.Left, x2.Left);
+            Assert.Equal(x2.Left + w, x3.Left);
+            Menu(fl, "表示項目", "種類");
+            Assert.True(x2.Visible);
+            Assert.Equal(x1.Left + App.Filer(f).TypeW + 2, x2.Left);
+            App.Exit(f);
+        }
+
+        [Fact]
+        public void Thumbnails()
+        {
+            string d = App.NewDir();
+            App.Picture(d, "s.webp", 40, 30, Color.Green);
+            App.Picture(d, "w.png", 300, 150, Color.Red);
+            FormMain f = App.Start(null, "f0=" + d);
+            Filer F = App.Filer(f);
+            Menu(F.mFileList, "表示形式", "縮小表示");
+            F.mFileList.ThreadThumMake.Join();
+            Application.DoEvents();
+            Assert.Equal(new[] { 40, 128 }, F.mFileList.mList.Skip(1).Select(c => c.Thum.Width));
+
+            // The thumbnail size is set in the options' thumbnail tab.
+            FormOption o = new FormOption(f.mLang, f.mConfig);
+            o.Controls.Find("ThumW", true).OfType<NumericUpDown>().Single().Value = 100;
+            o.Show();
+            Click(o, b => b.DialogResult == DialogResult.OK);
+            Assert.Equal(100, F.ThumW);
+            o.Dispose();
+            F.mFileList.Disp();
+            F.mFileList.ThreadThumMake.Join();
+            Application.DoEvents();
+            Assert.Equal(100, F.mFileList.mList[2].Thum.Width);
+            App.Exit(f);
+        }
+
+        [Fact]
+        public void SelectAll()
+        {
+            FormMain f = App.Start(null, "f0=" + Folder("sub/", "a.txt", "b.txt"));
+            FileList fl = App.Filer(f).mFileList;
+            Menu(fl, "全て選択");
+            Assert.Equal(new[] { 2, 3 }, fl.mSelectedList);
+            App.Exit(f);
+        }
+
+        [Fact]
+        public void CutCopyPaste()
+        {
+            string d = Folder("a.txt=a", "b.txt=b", "sub/");
+            FormMain f = App.Start(null, "f0=" + d);
+            Filer F = App.Filer(f);
+            string sub = Path.Combine(d, "sub");
+            foreach (string name in new[] { "a.txt", "b.txt" })
+            {
+                Select(F.mFileList, name);
+                Menu(F.mFileList, name == "a.txt" ? "コピー" : "切り取り");
+                // 貼り付け hands the clipboard's files to FormMoveCopy, which runs on activation.
+                string[] files = (string[])Clipboard.GetDataObject().GetData(DataFormats.FileDrop);
+                new FormMoveCopy(F, f.mConfig.mMoveCopyMode, files, sub).OK_Click(null, null);
+            }
+            Assert.True(File.Exists(Path.Combine(sub, "a.txt")) && File.Exists(Path.Combine(sub, "b.txt")));
+            Assert.True(File.Exists(Path.Combine(d, "a.txt")));
+            Assert.False(File.Exists(Path.Combine(d, "b.txt")));
+            App.Exit(f);
+        }
+
+        [Fact]
+        public void DeleteFiles()
+        {
+            // xunit runs a shadow copy of Quavaza.exe; Mono looks for the stand-in beside it.
+            File.Copy(Path.Combine(App.Dir, "libShell32.so"),
+                Path.Combine(Path.GetDirectoryName(typeof(FormMain).Assembly.Location), "libShell32.so"), true);
+            string trash = App.NewDir();
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", trash);
+            string d = Folder("a.txt", "b.txt", "c.txt", "e/");
+            FormMain f = App.Start(null, "f0=" + d);
+            Filer F = App.Filer(f);
+            Func<string, string> p = n => Path.Combine(d, n);
+
+            new FormFileDelete(F, new[] { p("a.txt") }).OK_Click(null, null);
+            Assert.True(File.Exists(Path.Combine(trash, "Trash", "files", "a.txt")));
+            f.mConfig.swGomibako = false;
+            new FormFileDelete(F, new[] { p("b.txt") }).OK_Click(null, null);
+            Assert.False(File.Exists(p("b.txt")) || File.Exists(Path.Combine(trash, "Trash", "files", "b.txt")));
+            Assert.Equal(new[] { "e", "c.txt" }, Names(F.mFileList));
+
+            // With a confirmation setting on, the dialog waits; with it off, it deletes at once.
+            // A folder with a file goes at once only when both settings are off.
+            f.mConfig.swConFileDelete = false;
+            Delete waits = new Delete(F, new[] { p("e"), p("c.txt") });
+            waits.Activated();
+            Assert.True(Directory.Exists(p("e")) && File.Exists(p("c.txt")));
+            waits.Dispose();
+            new Delete(F, new[] { p("c.txt") }).Activated();
+            Assert.False(File.Exists(p("c.txt")));
+            f.mConfig.swConDirDelete = false;
+            new Delete(F, new[] { p("e") }).Activated();
+            Assert.False(Directory.Exists(p("e")));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+            App.Exit(f);
+        }
+
+        [Fact]
+        public void MoveCopyTo()
+        {
+            string d = Folder("a.txt=a", "sub/", "sub/in.txt=i");
+            string dest = Folder();
+            FormMain f = App.Start(null, "f0=" + d);
+            Filer F = App.Filer(f);
+
+            // The folder browser gives the destination; it then heads the history, which the
+            // next dialog offers.
+            Brouse b = new Brouse();
+            b.mDir = dest;
+            b.Activated();
+            Click(b, x => x.DialogResult == DialogResult.OK);
+            Assert.Equal(dest, new DirectoryInfo(b.mDir).FullName);
+            f.mConfig.DestDirList.Add(b.mDir);
+            b.Dispose();
+            new FormMoveCopy(F, 2, new[] { Path.Combine(d, "a.txt") }, "").OK_Click(null, null);
+            Assert.Equal(dest, f.mConfig.DestDirList[0]);
+
+            // A folder moves with its contents.
+            new FormMoveCopy(F, 1, new[] { Path.Combine(d, "sub") }, "").OK_Click(null, null);
+            Assert.True(File.Exists(Path.Combine(dest, "a.txt")) && File.Exists(Path.Combine(d, "a.txt")));
+            Assert.True(File.Exists(Path.Combine(dest, "sub", "in.txt")));
+            Assert.Equal(new[] { "a.txt" }, Names(F.mFileList));
+            App.Exit(f);
+        }
+
+        [Fact]
+        public void MoveModeChoices()
+        {
+            // On a name clash FormMoveCopy shows FormMoveMode modally and applies the button
+            // pressed: 0 stop, 1 skip, 2 replace, 3 replace if newer, 4 rename; the check box
+            // keeps the choice for the rest.
+            for (int i = 0; i < 5; i++)
+                using (FormMoveMode m = new FormMoveMode("a", "b"))
+                {
+                    m.Show();
+                    m.Controls.OfType<CheckBox>().Single().Checked = i == 4;
+                    Click(m, b => b.TabIndex == i);
+                    Assert.Equal(i, m.mMode);
+                    Assert.Equal(i == 4, m.swAll);
+                }
+        }
+
+        [Fact]
+        public void DragDrop()
+        {
+            string d = Folder("a.txt", "b.txt", "to/");
+            FormMain f = App.Start(null, "f0=" + d);
+            Menu(App.Filer(f).mFileList, "レイアウト", "横分割");
+            Filer F2 = App.Filer(f, 1);
+
+            // FileList_DragDrop: a drop from the first pane on a folder's cell in the second goes
+            // into that folder; with swDropFun a plain drop copies (2), a Ctrl drop moves (1).
+            // ListMove hands it to FormMoveCopy, which runs at once with the destination given.
+            Cell to = F2.mFileList.mList.Single(c => c.Name == "to");
+            string[] files = { Path.Combine(d, "a.txt") };
+            new FormMoveCopy(F2, 2, files, to.FullName).OK_Click(null, null);
+            Assert.True(File.Exists(files[0]) && File.Exists(Path.Combine(d, "to", "a.txt")));
+            App.Exit(f);
+        }
+
+        [Fact]
+        public void Rename()
+        {
+            string d = Folder("a.txt", "b.txt", "c.txt");
+            FormMain f = App.Start(null, "f0=" + d);
+            FileList fl = App.Filer(f).mFileList;
+
+            // F2 puts a text box over the name; a folder change or refresh commits it.
+            Select(fl, "a.txt");
+            fl.ListReName();
+            fl.Controls.OfType<TextBox>().Single().Text = "x.txt";
+            Menu(fl, "最新状態に更新");
+            Assert.Equal(new[] { "b.txt", "c.txt", "x.txt" }, Names(fl));
+
+            // Several files: FormReName numbers them, then replaces text in the new names.
+            Select(fl, "b.txt", "c.txt");
+            FormReName r = new FormReName(fl);
+            r.Show();
+            r.Controls["textKoteimei"].Text = "p";
+            ((Button)r.Controls["Renban1"]).PerformClick();
+            r.Controls["textBoxTikanMoto"].Text = "p0";
+            r.Controls["textBoxTikanAto"].Text = "q";
+            ((Button)r.Controls["Tikan"]).PerformClick();
+            ((Button)r.Controls["buttonOK"]).PerformClick();
+            r.Dispose();
+            Assert.Equal(new[] { "q01.txt", "q02.txt", "x.txt" }, Directory.GetFiles(d).Select(Path.GetFileName).OrderBy(s => s));
+            App.Exit(f);
+        }
+
+        [Fact]
+        public void NewFolder()
+        {
+            string d = Folder("a.txt");
+            FormMain f = App.Start(null, "f0=" + d);
+            FileList fl = App.Filer(f).mFileList;
+            Menu(fl, "新規フォルダー作成");
+            Assert.StartsWith("New Folder", Path.GetFileName(Directory.GetDirectories(d).Single()));
+            fl.Controls.OfType<TextBox>().Single().Text = "made";
+            Menu(fl, "最新状態に更新");
+            Assert.Equal(new[] { Path.Combine(d, "made") }, Directory.GetDirectories(d));
+            Assert.Equal(new[] { "made", "a.txt" }, Names(fl));
+            App.Exit(f);
+        }
+
+        [Fact]
+        public void ImageConvert()
+        {
+            string d = App.NewDir();
+            string[] s = { App.Picture(d, "a.png", 30, 20, Color.Red), App.Picture(d, "b.jpg", 20, 30, Color.Blue),
+                App.Picture(d, "c.webp", 25, 25, Color.Green) };
+            FormMain f = App.Start(null, "f0=" + d);
+            foreach (var t in new[] { Tuple.Create("JPEG", s), Tuple.Create("PNG", s.Skip(1).ToArray()), Tuple.Create("WebP", s.Take(2).ToArray()) })
+            {
+                SaveImage c = new SaveImage(t.Item2);
+                c.Activated();
+                ListBox encoders = c.Controls.OfType<ListBox>().Last();
+                encoders.SelectedIndex = encoders.Items.Cast<string>().ToList().FindIndex(e => e.Contains(t.Item1));
+                Click(c, b => b.Text == "OK");
+                Assert.Equal(t.Item2.Select(n => Path.ChangeExtension(n, t.Item1.ToLower())), c.mFileNamesout);
+                foreach (string o in c.mFileNamesout) SixLabors.ImageSharp.Image.Load(o).Dispose();
+                c.Dispose();
+            }
+            App.Exit(f);
+        }
+
+        [Fact]
+        public void Refresh()
+        {
+            string d = Folder("a.txt");
+            FormMain f = App.Start(null, "f0=" + d);
+            FileList fl = App.Filer(f).mFileList;
+            File.WriteAllText(Path.Combine(d, "b.txt"), "");
+            File.Delete(Path.Combine(d, "a.txt"));
+            Menu(fl, "最新状態に更新");
+            Assert.Equal(new[] { "b.txt" }, Names(fl));
+            App.Exit(f);
+        }
+    }
+}
