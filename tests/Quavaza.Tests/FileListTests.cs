@@ -199,9 +199,6 @@ namespace Quavaza.Tests
         [Fact]
         public void DeleteFiles()
         {
-            // xunit runs a shadow copy of Quavaza.exe; Mono looks for the stand-in beside it.
-            File.Copy(Path.Combine(App.Dir, "libShell32.so"),
-                Path.Combine(Path.GetDirectoryName(typeof(FormMain).Assembly.Location), "libShell32.so"), true);
             string trash = App.NewDir();
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", trash);
             string d = Folder("a.txt", "b.txt", "c.txt", "e/");
