@@ -57,6 +57,26 @@ namespace Quavaza.Tests
             item.PerformClick();
         }
 
+        /// <summary>
+        /// While the returned timer lives, answers each modal dialog of type T that opens, the way
+        /// a user would (with no window manager here, nothing activates it on its own).
+        /// </summary>
+        public static IDisposable Answer<T>(Action<T> answer) where T : Form
+        {
+            var answered = new System.Collections.Generic.List<T>();
+            Timer t = new Timer { Interval = 100 };
+            t.Tick += (s, e) =>
+            {
+                foreach (T form in Application.OpenForms.OfType<T>().Where(x => x.Visible && !answered.Contains(x)).ToList())
+                {
+                    answered.Add(form);
+                    answer(form);
+                }
+            };
+            t.Start();
+            return t;
+        }
+
         /// <summary>The head line of a pane.</summary>
         public static string Head(Filer filer)
         {

@@ -31,19 +31,6 @@ namespace Quavaza.Tests
             public void Activated() { Show(); OnActivated(EventArgs.Empty); }
         }
 
-        // Clicks the file list's context menu item reached through the given texts.
-        static void Menu(FileList fl, params string[] path)
-        {
-            ToolStripItemCollection items = fl.ContextMenuStrip.Items;
-            ToolStripMenuItem item = null;
-            foreach (string t in path)
-            {
-                item = items.OfType<ToolStripMenuItem>().First(i => i.Text == t);
-                items = item.DropDownItems;
-            }
-            item.PerformClick();
-        }
-
         static void Click(Control form, Func<Button, bool> which)
         {
             form.Controls.OfType<Button>().First(which).PerformClick();
@@ -110,11 +97,11 @@ namespace Quavaza.Tests
             FormMain f = App.Start(null, "f0=" + d);
             FileList fl = App.Filer(f).mFileList;
             Paint(fl).Dispose();    // "b" has no extension: its icon lookup once threw on Mono
-            Menu(fl, "並べ替え", "サイズ");
+            App.Menu(fl, "並べ替え", "サイズ");
             Assert.Equal(new[] { "sub", "a.dat", "c.txt", "b" }, Names(fl));
-            Menu(fl, "並べ替え", "昇順");
+            App.Menu(fl, "並べ替え", "昇順");
             Assert.Equal(new[] { "sub", "b", "c.txt", "a.dat" }, Names(fl));
-            Menu(fl, "並べ替え", "種類");
+            App.Menu(fl, "並べ替え", "種類");
             Assert.Equal(new[] { "sub", "b", "a.dat", "c.txt" }, Names(fl));
             Assert.False(App.Filer(f).SortReverse);
             App.Exit(f);
@@ -127,12 +114,12 @@ namespace Quavaza.Tests
             FileList fl = App.Filer(f).mFileList;
             Control x1 = fl.Controls["X1"], x2 = fl.Controls["X2"], x3 = fl.Controls["X3"];
             int w = x3.Left - x2.Left;
-            Menu(fl, "表示項目", "種類");
+            App.Menu(fl, "表示項目", "種類");
             Assert.False(App.Filer(f).ColumType);
             Assert.False(x2.Visible);
             Assert.Equal(x1.Left, x2.Left);
             Assert.Equal(x2.Left + w, x3.Left);
-            Menu(fl, "表示項目", "種類");
+            App.Menu(fl, "表示項目", "種類");
             Assert.True(x2.Visible);
             Assert.Equal(x1.Left + App.Filer(f).TypeW + 2, x2.Left);
             App.Exit(f);
@@ -146,7 +133,7 @@ namespace Quavaza.Tests
             App.Picture(d, "w.png", 300, 150, Color.Red);
             FormMain f = App.Start(null, "f0=" + d);
             Filer F = App.Filer(f);
-            Menu(F.mFileList, "表示形式", "縮小表示");
+            App.Menu(F.mFileList, "表示形式", "縮小表示");
             F.mFileList.ThreadThumMake.Join();
             Application.DoEvents();
             Assert.Equal(new[] { 40, 128 }, F.mFileList.mList.Skip(1).Select(c => c.Thum.Width));
@@ -170,7 +157,7 @@ namespace Quavaza.Tests
         {
             FormMain f = App.Start(null, "f0=" + Folder("sub/", "a.txt", "b.txt"));
             FileList fl = App.Filer(f).mFileList;
-            Menu(fl, "全て選択");
+            App.Menu(fl, "全て選択");
             Assert.Equal(new[] { 2, 3 }, fl.mSelectedList);
             App.Exit(f);
         }
@@ -185,7 +172,7 @@ namespace Quavaza.Tests
             foreach (string name in new[] { "a.txt", "b.txt" })
             {
                 Select(F.mFileList, name);
-                Menu(F.mFileList, name == "a.txt" ? "コピー" : "切り取り");
+                App.Menu(F.mFileList, name == "a.txt" ? "コピー" : "切り取り");
                 // 貼り付け hands the clipboard's files to FormMoveCopy, which runs on activation.
                 string[] files = (string[])Clipboard.GetDataObject().GetData(DataFormats.FileDrop);
                 new FormMoveCopy(F, f.mConfig.mMoveCopyMode, files, sub).OK_Click(null, null);
@@ -260,18 +247,31 @@ namespace Quavaza.Tests
         [Fact]
         public void MoveModeChoices()
         {
-            // On a name clash FormMoveCopy shows FormMoveMode modally and applies the button
-            // pressed: 0 stop, 1 skip, 2 replace, 3 replace if newer, 4 rename; the check box
-            // keeps the choice for the rest.
-            for (int i = 0; i < 5; i++)
-                using (FormMoveMode m = new FormMoveMode("a", "b"))
-                {
-                    m.Show();
-                    m.Controls.OfType<CheckBox>().Single().Checked = i == 4;
-                    Click(m, b => b.TabIndex == i);
-                    Assert.Equal(i, m.mMode);
-                    Assert.Equal(i == 4, m.swAll);
-                }
+            // On a name clash FormMoveCopy asks FormMoveMode (modal) and applies the button
+            // pressed: 1 skip, 2 replace, 3 replace if newer, 4 rename.
+            string src = Folder("new.txt=new", "old.txt=old");
+            string d = Folder("new.txt=x", "old.txt=x");
+            File.SetLastWriteTime(Path.Combine(src, "old.txt"), DateTime.Now.AddDays(-1));
+            foreach (string n in new[] { "new.txt", "old.txt" })
+                File.SetLastWriteTime(Path.Combine(d, n), DateTime.Now.AddHours(-1));
+            FormMain f = App.Start(null, "f0=" + src);
+            Func<string, string> text = n => File.ReadAllText(Path.Combine(d, n));
+            Action<int, string> copy = (mode, name) =>
+            {
+                using (App.Answer<FormMoveMode>(m => Click(m, b => b.TabIndex == mode)))
+                    new FormMoveCopy(App.Filer(f), 2, new[] { Path.Combine(src, name) }, d).OK_Click(null, null);
+            };
+            copy(1, "new.txt");
+            Assert.Equal("x", text("new.txt"));
+            copy(3, "old.txt");
+            Assert.Equal("x", text("old.txt"));
+            copy(3, "new.txt");
+            Assert.Equal("new", text("new.txt"));
+            copy(2, "old.txt");
+            Assert.Equal("old", text("old.txt"));
+            copy(4, "old.txt");
+            Assert.Equal("old", text("old_1.txt"));
+            App.Exit(f);
         }
 
         [Fact]
@@ -279,16 +279,27 @@ namespace Quavaza.Tests
         {
             string d = Folder("a.txt", "b.txt", "to/");
             FormMain f = App.Start(null, "f0=" + d);
-            Menu(App.Filer(f).mFileList, "レイアウト", "横分割");
-            Filer F2 = App.Filer(f, 1);
+            App.Menu(App.Filer(f).mFileList, "レイアウト", "横分割");
+            FileList fl = App.Filer(f, 1).mFileList;
+            string to = Path.Combine(d, "to");
 
-            // FileList_DragDrop: a drop from the first pane on a folder's cell in the second goes
-            // into that folder; with swDropFun a plain drop copies (2), a Ctrl drop moves (1).
-            // ListMove hands it to FormMoveCopy, which runs at once with the destination given.
-            Cell to = F2.mFileList.mList.Single(c => c.Name == "to");
-            string[] files = { Path.Combine(d, "a.txt") };
-            new FormMoveCopy(F2, 2, files, to.FullName).OK_Click(null, null);
-            Assert.True(File.Exists(files[0]) && File.Exists(Path.Combine(d, "to", "a.txt")));
+            // Files dropped on a folder's row go into it: a plain drop moves, and with
+            // swDropFun it copies. FormMoveCopy, given the folder, is answered with 実行.
+            Action<string> drop = name =>
+            {
+                int row = fl.mList.FindIndex(c => c.Name == "to"), h = fl.Font.Height + 6;
+                Point p = fl.PointToScreen(new Point(10, h + row * h + h / 2));
+                var data = new DataObject(DataFormats.FileDrop, new[] { Path.Combine(d, name) });
+                var e = new DragEventArgs(data, 0, p.X, p.Y, DragDropEffects.Move | DragDropEffects.Copy, DragDropEffects.Move);
+                using (App.Answer<FormMoveCopy>(m => ((Button)m.AcceptButton).PerformClick()))
+                    typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(fl, new object[] { e });
+            };
+            drop("a.txt");
+            Assert.True(File.Exists(Path.Combine(to, "a.txt")) && !File.Exists(Path.Combine(d, "a.txt")));
+            f.mConfig.swDropFun = true;
+            drop("b.txt");
+            Assert.True(File.Exists(Path.Combine(to, "b.txt")) && File.Exists(Path.Combine(d, "b.txt")));
             App.Exit(f);
         }
 
@@ -303,7 +314,7 @@ namespace Quavaza.Tests
             Select(fl, "a.txt");
             fl.ListReName();
             fl.Controls.OfType<TextBox>().Single().Text = "x.txt";
-            Menu(fl, "最新状態に更新");
+            App.Menu(fl, "最新状態に更新");
             Assert.Equal(new[] { "b.txt", "c.txt", "x.txt" }, Names(fl));
 
             // Several files: FormReName numbers them, then replaces text in the new names.
@@ -327,10 +338,10 @@ namespace Quavaza.Tests
             string d = Folder("a.txt");
             FormMain f = App.Start(null, "f0=" + d);
             FileList fl = App.Filer(f).mFileList;
-            Menu(fl, "新規フォルダー作成");
+            App.Menu(fl, "新規フォルダー作成");
             Assert.StartsWith("New Folder", Path.GetFileName(Directory.GetDirectories(d).Single()));
             fl.Controls.OfType<TextBox>().Single().Text = "made";
-            Menu(fl, "最新状態に更新");
+            App.Menu(fl, "最新状態に更新");
             Assert.Equal(new[] { Path.Combine(d, "made") }, Directory.GetDirectories(d));
             Assert.Equal(new[] { "made", "a.txt" }, Names(fl));
             App.Exit(f);
@@ -365,7 +376,7 @@ namespace Quavaza.Tests
             FileList fl = App.Filer(f).mFileList;
             File.WriteAllText(Path.Combine(d, "b.txt"), "");
             File.Delete(Path.Combine(d, "a.txt"));
-            Menu(fl, "最新状態に更新");
+            App.Menu(fl, "最新状態に更新");
             Assert.Equal(new[] { "b.txt" }, Names(fl));
             App.Exit(f);
         }

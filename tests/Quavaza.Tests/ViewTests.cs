@@ -234,14 +234,8 @@ namespace Quavaza.Tests
             Protected(v.pictureBox1, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
             Assert.True(File.Exists(file));
             // The confirmation (FormFileDelete, modal) is answered with its 実行 button.
-            var t = new System.Windows.Forms.Timer { Interval = 200 };
-            t.Tick += (s, e) =>
-            {
-                Form dialog = Application.OpenForms.OfType<FormFileDelete>().FirstOrDefault();
-                if (dialog != null) { t.Stop(); ((Button)dialog.AcceptButton).PerformClick(); }
-            };
-            t.Start();
-            Protected(v.pictureBox1, "OnMouseDown", new MouseEventArgs(MouseButtons.Middle, 1, 5, 5, 0));
+            using (App.Answer<FormFileDelete>(d => ((Button)d.AcceptButton).PerformClick()))
+                Protected(v.pictureBox1, "OnMouseDown", new MouseEventArgs(MouseButtons.Middle, 1, 5, 5, 0));
             Assert.False(File.Exists(file));
             App.Exit(f);
         }
