@@ -77,6 +77,19 @@ namespace Quavaza.Tests
             return t;
         }
 
+        /// <summary>
+        /// Shows a dialog modeless and runs what it does once activated; with no window manager
+        /// here, nothing activates it.
+        /// </summary>
+        public static T Activate<T>(T form) where T : Form
+        {
+            form.Show();
+            typeof(Form).GetMethod("OnActivated", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(form, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+            return form;
+        }
+
         /// <summary>The head line of a pane.</summary>
         public static string Head(Filer filer)
         {

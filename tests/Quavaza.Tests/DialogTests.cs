@@ -28,7 +28,6 @@ namespace Quavaza.Tests
                 string p = Path.Combine(d, n);
                 File.WriteAllBytes(p, new byte[size]);
                 File.SetLastWriteTime(p, new DateTime(2024, 1, day, 15, 0, 0));
-                File.SetLastAccessTime(p, new DateTime(2024, 1, day, 15, 0, 0));
             }
             FormMain f = App.Start(null, "f0=" + d);
             FileList fl = App.Filer(f).mFileList;

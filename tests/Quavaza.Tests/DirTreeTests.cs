@@ -91,8 +91,7 @@ namespace Quavaza.Tests
             string d = App.NewDir(), a = Sub(d, "a"), b = Sub(d, "b");
             FormBrouse fb = new FormBrouse();
             fb.mDir = a;
-            fb.Show();
-            Raise(fb, "OnActivated", EventArgs.Empty);  // no window manager here to activate it
+            App.Activate(fb);
             DirTree t = fb.Controls.OfType<DirTree>().Single();
             Assert.Equal(a, t.Text);
             Click(t, t.SelectedNode.NextNode);

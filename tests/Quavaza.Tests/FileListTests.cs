@@ -10,27 +10,10 @@ namespace Quavaza.Tests
     /// <summary>
     /// The file list's jobs. Where a job ends in a modal dialog, the test calls that dialog's own
     /// methods: OK_Click, its buttons, or OnActivated (which a dialog runs once shown under a
-    /// window manager) through the small subclasses below.
+    /// window manager) through App.Activate.
     /// </summary>
     public class FileListTests
     {
-        class Delete : FormFileDelete
-        {
-            public Delete(Filer f, string[] files) : base(f, files) { }
-            public void Activated() { Show(); OnActivated(EventArgs.Empty); }
-        }
-
-        class SaveImage : FormSaveImage
-        {
-            public SaveImage(string[] files) : base(files) { }
-            public void Activated() { Show(); OnActivated(EventArgs.Empty); }
-        }
-
-        class Brouse : FormBrouse
-        {
-            public void Activated() { Show(); OnActivated(EventArgs.Empty); }
-        }
-
         static void Click(Control form, Func<Button, bool> which)
         {
             form.Controls.OfType<Button>().First(which).PerformClick();
@@ -203,14 +186,13 @@ namespace Quavaza.Tests
             // With a confirmation setting on, the dialog waits; with it off, it deletes at once.
             // A folder with a file goes at once only when both settings are off.
             f.mConfig.swConFileDelete = false;
-            Delete waits = new Delete(F, new[] { p("e"), p("c.txt") });
-            waits.Activated();
+            FormFileDelete waits = App.Activate(new FormFileDelete(F, new[] { p("e"), p("c.txt") }));
             Assert.True(Directory.Exists(p("e")) && File.Exists(p("c.txt")));
             waits.Dispose();
-            new Delete(F, new[] { p("c.txt") }).Activated();
+            App.Activate(new FormFileDelete(F, new[] { p("c.txt") }));
             Assert.False(File.Exists(p("c.txt")));
             f.mConfig.swConDirDelete = false;
-            new Delete(F, new[] { p("e") }).Activated();
+            App.Activate(new FormFileDelete(F, new[] { p("e") }));
             Assert.False(Directory.Exists(p("e")));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
             App.Exit(f);
@@ -226,9 +208,9 @@ namespace Quavaza.Tests
 
             // The folder browser gives the destination; it then heads the history, which the
             // next dialog offers.
-            Brouse b = new Brouse();
+            FormBrouse b = new FormBrouse();
             b.mDir = dest;
-            b.Activated();
+            App.Activate(b);
             Click(b, x => x.DialogResult == DialogResult.OK);
             Assert.Equal(dest, new DirectoryInfo(b.mDir).FullName);
             f.mConfig.DestDirList.Add(b.mDir);
@@ -356,8 +338,7 @@ namespace Quavaza.Tests
             FormMain f = App.Start(null, "f0=" + d);
             foreach (var t in new[] { Tuple.Create("JPEG", s), Tuple.Create("PNG", s.Skip(1).ToArray()), Tuple.Create("WebP", s.Take(2).ToArray()) })
             {
-                SaveImage c = new SaveImage(t.Item2);
-                c.Activated();
+                FormSaveImage c = App.Activate(new FormSaveImage(t.Item2));
                 ListBox encoders = c.Controls.OfType<ListBox>().Last();
                 encoders.SelectedIndex = encoders.Items.Cast<string>().ToList().FindIndex(e => e.Contains(t.Item1));
                 Click(c, b => b.Text == "OK");

@@ -130,8 +130,7 @@ namespace Quavaza.Tests
             FormMain f = App.Start(null, "f0=" + d);
             Show(f, file);
             FormPrint p = new FormPrint(App.Filer(f));
-            p.Show();
-            Protected(p, "OnActivated", EventArgs.Empty);   // no window manager activates it here
+            App.Activate(p);
             p.Controls.OfType<Button>().Single(b => b.Text == f.mLang.GetValue("ButtonPrintPreview")).PerformClick();
             Application.DoEvents();     // paints the preview
             ((Button)p.AcceptButton).PerformClick();
@@ -153,8 +152,7 @@ namespace Quavaza.Tests
             foreach (string format in new[] { ": PNG", ": JPEG", ": webp" })
             {
                 FormSaveImage s = new FormSaveImage(v);
-                s.Show();
-                Protected(s, "OnActivated", EventArgs.Empty);
+                App.Activate(s);
                 ListBox encoders = s.Controls.OfType<ListBox>().Single(b => b.TabIndex == 2);
                 encoders.SelectedIndex = encoders.Items.Cast<string>().ToList().FindIndex(t => t.EndsWith(format));
                 ((Button)s.AcceptButton).PerformClick();
@@ -245,8 +243,7 @@ namespace Quavaza.Tests
         {
             string d = App.NewDir();
             FormMoveMode m = new FormMoveMode(App.Picture(d, "x.png", 8, 8, Color.Red), App.Picture(d, "y.webp", 8, 8, Color.Blue));
-            m.Show();
-            Protected(m, "OnActivated", EventArgs.Empty);
+            App.Activate(m);
             Assert.All(m.Controls.OfType<View>(), v => Assert.NotNull(v.getImage()));
             Assert.Equal(2, m.Controls.OfType<View>().Count());
             m.Close();
