@@ -101,10 +101,18 @@ namespace Quavaza.Tests
             return f.mConfig.Pages[0].Filers[i];
         }
 
+        // The tests' folders; those of the run before are removed.
+        static readonly string Temp = Path.Combine(Path.GetTempPath(), "quavaza-tests");
+
+        static App()
+        {
+            if (Directory.Exists(Temp)) Directory.Delete(Temp, true);
+        }
+
         /// <summary>A new empty folder under the system's temporary folder.</summary>
         public static string NewDir()
         {
-            string d = Path.Combine(Path.GetTempPath(), "quavaza-test-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            string d = Path.Combine(Temp, Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(d);
             return d;
         }
