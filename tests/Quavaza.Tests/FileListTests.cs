@@ -19,6 +19,26 @@ namespace Quavaza.Tests
             form.Controls.OfType<Button>().First(which).PerformClick();
         }
 
+        // Answers Mono's message box with the button of the given text.
+        static IDisposable Reply(string button)
+        {
+            return App.Answer<Form>(m =>
+            {
+                if (m.GetType().Name == "MessageBoxForm") Click(m, b => b.Text == button);
+            });
+        }
+
+        // Answers the save-file dialog with the given file name.
+        static IDisposable SaveAs(string file)
+        {
+            return App.Answer<Form>(m =>
+            {
+                if (m.Text != "Save As") return;
+                m.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                ((Button)m.AcceptButton).PerformClick();
+            });
+        }
+
         // A new folder holding the given files ("name" or "name=text"; a name ending in / is a folder).
         static string Folder(params string[] files)
         {
@@ -350,7 +370,7 @@ namespace Quavaza.Tests
         }
 
         [Fact]
-        public void Refresh()
+        public void RefreshFontAndColours()
         {
             string d = Folder("a.txt");
             FormMain f = App.Start(null, "f0=" + d);
@@ -359,6 +379,54 @@ namespace Quavaza.Tests
             File.Delete(Path.Combine(d, "a.txt"));
             App.Menu(fl, "最新状態に更新");
             Assert.Equal(new[] { "b.txt" }, Names(fl));
+
+            App.Filer(f).FileListFont = new Font(FontFamily.GenericSerif, 14, FontStyle.Italic);
+            App.Filer(f).FileListFColor = Color.FromArgb(255, 0, 90, 0);
+            App.Filer(f).FileListBColor = Color.FromArgb(255, 250, 240, 200);
+            App.Exit(f, 1);
+            fl = App.Filer(App.Start(File.ReadAllText(App.ConfigFile))).mFileList;
+            Assert.Equal(new object[] { 14f, FontStyle.Italic, Color.FromArgb(255, 0, 90, 0), Color.FromArgb(255, 250, 240, 200) },
+                new object[] { fl.Font.Size, fl.Font.Style, fl.ForeColor, fl.BackColor });
+            App.Exit((FormMain)fl.ParentForm);
+        }
+
+        [Fact]
+        public void DuplicateCheck()
+        {
+            // Files of equal size and bytes: the newer copies are listed, and the offer to delete
+            // them all is answered with Yes, the delete dialog with 実行.
+            string d = Folder("a.txt=same", "b.txt=same", "c.txt=other", "d.txt=diff");
+            File.SetLastWriteTime(Path.Combine(d, "a.txt"), DateTime.Now.AddDays(-1));
+            FormMain f = App.Start(null, "f0=" + d);
+            f.mConfig.swGomibako = false;
+            using (Reply("Yes"))
+            using (App.Answer<FormFileDelete>(x => ((Button)x.AcceptButton).PerformClick()))
+                App.Menu(App.Filer(f).mFileList, "重複ファイルチェック");
+            Assert.Equal(new[] { "a.txt", "c.txt", "d.txt" }, Directory.GetFiles(d).Select(Path.GetFileName).OrderBy(n => n));
+            App.Exit(f);
+        }
+
+        [Fact]
+        public void ListOutput()
+        {
+            string d = App.NewDir();
+            App.Picture(d, "p.png", 20, 20, Color.Red);
+            string out1 = Path.Combine(App.NewDir(), "list.html"), out2 = Path.Combine(App.NewDir(), "thum.html");
+            FormMain f = App.Start(null, "f0=" + d);
+            FileList fl = App.Filer(f).mFileList;
+            using (SaveAs(out1))
+            using (Reply("OK"))
+                App.Menu(fl, "リスト出力");
+            Assert.Contains("<TD>p.png</TD><TD align=center>PNG</TD>", File.ReadAllText(out1));
+
+            // In thumbnail view the page shows the thumbnails, saved in a folder beside it.
+            App.Menu(fl, "表示形式", "縮小表示");
+            fl.ThreadThumMake.Join();
+            using (SaveAs(out2))
+            using (Reply("OK"))
+                App.Menu(fl, "リスト出力");
+            Assert.Contains("<IMAGE SRC=\"QuavazaFileListThum/p.jpg\">", File.ReadAllText(out2));
+            Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(out2), "QuavazaFileListThum", "p.jpg")));
             App.Exit(f);
         }
     }
