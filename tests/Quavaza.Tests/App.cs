@@ -77,6 +77,15 @@ namespace Quavaza.Tests
             return t;
         }
 
+        /// <summary>Answers Mono's message box with the button of the given text.</summary>
+        public static IDisposable Reply(string button)
+        {
+            return Answer<Form>(m =>
+            {
+                if (m.GetType().Name == "MessageBoxForm") m.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
+            });
+        }
+
         /// <summary>
         /// Shows a dialog modeless and runs what it does once activated; with no window manager
         /// here, nothing activates it.

@@ -90,6 +90,8 @@ namespace Quavaza.Tests
             File.Delete(outFile);
             Assert.True(f.ExecCmdLine("BAT " + sh, EventArgs.Empty));
             Assert.Equal("run", WaitFor(outFile));
+            using (App.Reply("OK"))
+                Assert.False(f.ExecCmdLine("NOSUCH", EventArgs.Empty));   // an unknown command says so
 
             // they come back after 終了 (saved) and a new start
             App.Exit(f, 1);

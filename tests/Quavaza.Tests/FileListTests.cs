@@ -19,15 +19,6 @@ namespace Quavaza.Tests
             form.Controls.OfType<Button>().First(which).PerformClick();
         }
 
-        // Answers Mono's message box with the button of the given text.
-        static IDisposable Reply(string button)
-        {
-            return App.Answer<Form>(m =>
-            {
-                if (m.GetType().Name == "MessageBoxForm") Click(m, b => b.Text == button);
-            });
-        }
-
         // Answers the save-file dialog with the given file name.
         static IDisposable SaveAs(string file)
         {
@@ -399,7 +390,7 @@ namespace Quavaza.Tests
             File.SetLastWriteTime(Path.Combine(d, "a.txt"), DateTime.Now.AddDays(-1));
             FormMain f = App.Start(null, "f0=" + d);
             f.mConfig.swGomibako = false;
-            using (Reply("Yes"))
+            using (App.Reply("Yes"))
             using (App.Answer<FormFileDelete>(x => ((Button)x.AcceptButton).PerformClick()))
                 App.Menu(App.Filer(f).mFileList, "重複ファイルチェック");
             Assert.Equal(new[] { "a.txt", "c.txt", "d.txt" }, Directory.GetFiles(d).Select(Path.GetFileName).OrderBy(n => n));
@@ -415,7 +406,7 @@ namespace Quavaza.Tests
             FormMain f = App.Start(null, "f0=" + d);
             FileList fl = App.Filer(f).mFileList;
             using (SaveAs(out1))
-            using (Reply("OK"))
+            using (App.Reply("OK"))
                 App.Menu(fl, "リスト出力");
             Assert.Contains("<TD>p.png</TD><TD align=center>PNG</TD>", File.ReadAllText(out1));
 
@@ -423,7 +414,7 @@ namespace Quavaza.Tests
             App.Menu(fl, "表示形式", "縮小表示");
             fl.ThreadThumMake.Join();
             using (SaveAs(out2))
-            using (Reply("OK"))
+            using (App.Reply("OK"))
                 App.Menu(fl, "リスト出力");
             Assert.Contains("<IMAGE SRC=\"QuavazaFileListThum/p.jpg\">", File.ReadAllText(out2));
             Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(out2), "QuavazaFileListThum", "p.jpg")));
