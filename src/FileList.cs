@@ -157,6 +157,11 @@ namespace Quavaza
         private void InitializeComponent2()
         {
 
+            // The font comes first: with AutoScaleMode.Font a font change scales the child
+            // controls (at the next ResumeLayout while layout is suspended), which would move the
+            // splitters placed below for this font.
+            Font = mFiler.FileListFont;
+
             this.SuspendLayout();
 
             // その他パラメータ設定
@@ -188,9 +193,10 @@ namespace Quavaza
             spliterX1.Name = "X1";
             // Splitters are laid out left to right as name | type | size | date. Each one sits at
             // the previous one's right edge plus the stored column width. Example: NameW 200,
-            // Font.Height 15 and TypeW 60 give X1 at 215 and X2 at 215 + 2 + 60 = 277. Font here
-            // is still the inherited one; FileListFont is applied further down.
-            spliterX1.Left = mFiler.NameW + Font.Height;
+            // Font.Height 15 and TypeW 60 give X1 at 200 + 21 = 221 and X2 at 221 + 2 + 60 = 283.
+            // The name column starts after the icon square, Font.Height + 6 wide as in ListPaint,
+            // so Font is already FileListFont here.
+            spliterX1.Left = mFiler.NameW + Font.Height + 6;
             spliterX1.TabStop = false;
             spliterX1.Width = 2;
             // OnResize later sets every splitter to the full control height.
@@ -252,7 +258,6 @@ namespace Quavaza
             spliterX4.MouseLeave += new EventHandler(Spliter_MouseLeave);
             spliterX4.DoubleClick += new EventHandler(Spliter_DoubleClick);
 
-            Font = mFiler.FileListFont;
             ForeColor = mFiler.FileListFColor;
             BackColor = mFiler.FileListBColor;
             AllowDrop = true;
@@ -502,11 +507,19 @@ namespace Quavaza
                 if (idx2 <= 0 || idx2 >= mList.Count) idx2 = 1;
                 if (idx < idx2)
                 {
-                    for (x = idx; x < idx2; x++) mSelectedList.Add(x);
+                    for (x = idx; x < idx2; x++)
+                    {
+                        mSelectedList.Remove(x);	// 同じインデックスは一つだけ持つ
+                        mSelectedList.Add(x);
+                    }
                 }
                 else
                 {
-                    for (x = idx2 + 1; x <= idx; x++) mSelectedList.Add(x);
+                    for (x = idx2 + 1; x <= idx; x++)
+                    {
+                        mSelectedList.Remove(x);	// 同じインデックスは一つだけ持つ
+                        mSelectedList.Add(x);
+                    }
                 }
             }
             else
@@ -1511,9 +1524,9 @@ namespace Quavaza
         {
             // The Shift anchor persists over consecutive Shift moves. The first move takes the
             // previous cursor position (mSaveCurrentIndex), or else the current one. The range is
-            // inclusive and added to the existing selection: anchor 5 with the cursor moved to 8
-            // adds 5..8. A plain move resets the anchor and selects only the cursor; Ctrl toggles
-            // it.
+            // inclusive and added to the existing selection, each index once: anchor 5 with the
+            // cursor moved to 8 adds 5..8. A plain move resets the anchor and selects only the
+            // cursor; Ctrl toggles it.
             if (mShift)
             {
                 int i1, i2;
@@ -1531,7 +1544,11 @@ namespace Quavaza
                     i1 = bb;
                     i2 = mCurrentIndex;
                 }
-                for (; i1 <= i2; i1++) mSelectedList.Add(i1);
+                for (; i1 <= i2; i1++)
+                {
+                    mSelectedList.Remove(i1);	// 同じインデックスは一つだけ持つ
+                    mSelectedList.Add(i1);
+                }
             }
             else if (mControl)
             {
@@ -1808,7 +1825,7 @@ namespace Quavaza
 		    else
 		    {
 			    FormMoveCopy a = new FormMoveCopy(mFiler, mode, files, newDir);
-			    if (a.ShowDialog() != DialogResult.OK)
+			    if (a.ShowDialog() == DialogResult.OK)
 			    {
 				    mFiler.SetFilerHead(mList);
 			    }
@@ -1826,9 +1843,9 @@ namespace Quavaza
                 foreach (Filer f in v.Filers)
                 {
                     // Every pane on every page that shows the source or target folder is
-                    // repainted. Its cursor goes to its smallest selected index, or to the last
-                    // entry when nothing is selected. Index 0, or no entry, clears the view
-                    // instead of loading a file.
+                    // repainted, and its head and tree are brought up to date. Its cursor goes to
+                    // its smallest selected index, or to the last entry when nothing is selected.
+                    // Index 0, or no entry, clears the view instead of loading a file.
                     if (f.mDirName != newDir && f.mDirName != oldDir)
                         continue;
                     
@@ -1853,6 +1870,10 @@ namespace Quavaza
 
                     // リストを再表示
                     c.Disp();
+                    f.SetFilerHead(c.mList);
+                    // 移動・削除したフォルダーがツリーから消えるよう読み直す
+                    if (f.mDirTree != null)
+                        f.mDirTree.SetCurrent(f.mDirName);
 
                     // ビューで表示
                     if (c.mCurrentIndex > 0)
@@ -3343,14 +3364,15 @@ namespace Quavaza
 
             // c is the reference file and buf1 holds its bytes, read once per reference. next
             // keeps the first file in the size group that differed from the reference. When the
-            // size changes, the scan restarts after that file with it as the new reference.
+            // size changes or the list ends, the scan restarts after that file with it as the new
+            // reference.
             // Example: A, B, C, D of one size followed by a larger E, where A equals C and B
             // equals D. The first pass marks C and remembers B; reaching E restarts at B, which
             // then marks D. Desc "X" marks files already matched, so restarts skip them.
             int next = 0;
             string msg = "実行中";
             int x, i;
-            for (x = mDirMax + 1; x < mList.Count; x++)
+            for (x = mDirMax + 1; x < mList.Count || next > 0; x++)
             {
                 Application.DoEvents();
                 if (progress.swCancel)
@@ -3358,15 +3380,16 @@ namespace Quavaza
                     progress.Dispose();
                     return;
                 }
-                Cell r = (Cell)mList[x];
+                // リストの終わり（null）はサイズが変わった時と同じく扱う
+                Cell r = x < mList.Count ? mList[x] : null;
 
                 // 重複ファイルとして登録済みのものはスキップ
-                if (r.Desc == "X")
+                if (r != null && r.Desc == "X")
                 {
                     continue;
                 }
 
-                if (r.Length != c.Length)
+                if (r == null || r.Length != c.Length)
                 {
                     if (next > 0)
                     {

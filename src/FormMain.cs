@@ -476,6 +476,8 @@ namespace Quavaza {
             sc.Dispose();
             pcnt.Controls.Clear();
             pcnt.Controls.Add(cnt);
+            mConfig.Pages[0].filer0=mConfig.Pages[0].Filers[0];	// 閉じたフィラーに代わり先頭をカレントにする
+            mConfig.Pages[0].filer0.setCurrent();
 
         }
 

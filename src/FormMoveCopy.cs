@@ -321,9 +321,9 @@ namespace Quavaza
 						Result = false;
 						return;
 					}				
-					// A destination whose path begins with the source path lies inside the source
-					// folder.
-					if(df.IndexOf(tf) == 0)
+					// A destination whose path begins with the source path and a separator lies
+					// inside the source folder.
+					if(df.IndexOf(tf) == 0 && (df[tf.Length] == '\\' || df[tf.Length] == Path.DirectorySeparatorChar))
 					{
 						MessageBox.Show(mLang.GetValue("子フォルダーに移動／コピーは出来ません。"),mLang.GetValue("TitleMove"));
 						Result = false;

@@ -79,7 +79,7 @@ public class FormPrint : Form
         LabelPrint.Text         = ln.GetValue( "SelectPrinter" );
 
         ComboBoxPrinter         = new System.Windows.Forms.ComboBox();
-        ComboBoxPrinter.Location= new System.Drawing.Point( LabelPrint.Left + LabelPrint.Width + 2, mPadding );
+        ComboBoxPrinter.Location= new System.Drawing.Point( LabelPrint.Left + LabelPrint.PreferredWidth + 2, mPadding );
         ComboBoxPrinter.Size    = new System.Drawing.Size( 200
                                                          , Font.Height
                                                          );
@@ -278,7 +278,7 @@ public class FormPrint : Form
         LabelPrintResolution.Text       = ln.GetValue( "LabelPrintResolution" );
 
         ComboBoxPrintResolution         = new System.Windows.Forms.ComboBox();
-        ComboBoxPrintResolution.Location= new System.Drawing.Point( LabelPrintResolution.Left + LabelPrintResolution.Width
+        ComboBoxPrintResolution.Location= new System.Drawing.Point( LabelPrintResolution.Left + LabelPrintResolution.PreferredWidth
                                                          , LabelPrintResolution.Top - 2
                                                          );
         ComboBoxPrintResolution.Size    = new System.Drawing.Size( 80
@@ -523,6 +523,9 @@ public class FormPrint : Form
                                                         , this.ClientSize.Height - mPadding * 2
                                                         );
 
+        // On Mono the old preview's controller stays in the document and the new preview would
+        // not use its own, so the document gets back a plain one.
+        this.PDoc.PrintController = new StandardPrintController();
         this.PV.Document        = this.PDoc;	// プレビューに利用するドキュメントを設定
         this.Controls.Add( this.PV );
         this.Refresh();

@@ -159,21 +159,25 @@ namespace Quavaza.Tests
         [Fact]
         public void CutCopyPaste()
         {
-            string d = Folder("a.txt=a", "b.txt=b", "sub/");
-            FormMain f = App.Start(null, "f0=" + d);
-            Filer F = App.Filer(f);
+            string d = Folder("a.txt=a", "b.txt=bb", "sub/", "sub/x.txt=x");
             string sub = Path.Combine(d, "sub");
+            FormMain f = App.Start("<TabPage>\nPageLayoutFormat:H01\nDistance:150\n<Filer>\nDirName:Top\n<Filer>\nDirName:Top\n", "f0=" + d, "f1=" + sub);
+            Filer F = App.Filer(f), G = App.Filer(f, 1);
+            Select(G.mFileList, "x.txt");
             foreach (string name in new[] { "a.txt", "b.txt" })
             {
                 Select(F.mFileList, name);
                 App.Menu(F.mFileList, name == "a.txt" ? "コピー" : "切り取り");
-                // 貼り付け hands the clipboard's files to FormMoveCopy, which runs on activation.
-                string[] files = (string[])Clipboard.GetDataObject().GetData(DataFormats.FileDrop);
-                new FormMoveCopy(F, f.mConfig.mMoveCopyMode, files, sub).OK_Click(null, null);
+                // 貼り付け in the other pane; FormMoveCopy, given its folder, is answered with 実行.
+                using (App.Answer<FormMoveCopy>(m => ((Button)m.AcceptButton).PerformClick()))
+                    App.Menu(G.mFileList, "貼り付け");
             }
             Assert.True(File.Exists(Path.Combine(sub, "a.txt")) && File.Exists(Path.Combine(sub, "b.txt")));
             Assert.True(File.Exists(Path.Combine(d, "a.txt")));
             Assert.False(File.Exists(Path.Combine(d, "b.txt")));
+            // Both panes' heads count their new lists.
+            Assert.EndsWith(d + "　1 ファイル　1 バイト", App.Head(F));
+            Assert.EndsWith(sub + "　3 ファイル　4 バイト", App.Head(G));
             App.Exit(f);
         }
 
@@ -234,6 +238,12 @@ namespace Quavaza.Tests
             Assert.True(File.Exists(Path.Combine(dest, "a.txt")) && File.Exists(Path.Combine(d, "a.txt")));
             Assert.True(File.Exists(Path.Combine(dest, "sub", "in.txt")));
             Assert.Equal(new[] { "a.txt" }, Names(F.mFileList));
+
+            // A folder goes into a sibling whose name begins with its own.
+            string sub2 = Directory.CreateDirectory(Path.Combine(dest, "sub2")).FullName;
+            using (App.Reply("OK"))
+                new FormMoveCopy(F, 1, new[] { Path.Combine(dest, "sub") }, sub2).OK_Click(null, null);
+            Assert.True(File.Exists(Path.Combine(sub2, "sub", "in.txt")));
             App.Exit(f);
         }
 
@@ -371,13 +381,20 @@ namespace Quavaza.Tests
             App.Menu(fl, "最新状態に更新");
             Assert.Equal(new[] { "b.txt" }, Names(fl));
 
-            App.Filer(f).FileListFont = new Font(FontFamily.GenericSerif, 14, FontStyle.Italic);
-            App.Filer(f).FileListFColor = Color.FromArgb(255, 0, 90, 0);
-            App.Filer(f).FileListBColor = Color.FromArgb(255, 250, 240, 200);
+            Filer F = App.Filer(f);
+            F.FileListFont = new Font(FontFamily.GenericSerif, 14, FontStyle.Italic);
+            F.FileListFColor = Color.FromArgb(255, 0, 90, 0);
+            F.FileListBColor = Color.FromArgb(255, 250, 240, 200);
+            Func<int[]> widths = () => new[] { F.NameW, F.SizeW, F.DateW };    // type: at least 3 font heights
+            int[] saved = widths();
             App.Exit(f, 1);
-            fl = App.Filer(App.Start(File.ReadAllText(App.ConfigFile))).mFileList;
+            F = App.Filer(App.Start(File.ReadAllText(App.ConfigFile)));
+            fl = F.mFileList;
             Assert.Equal(new object[] { 14f, FontStyle.Italic, Color.FromArgb(255, 0, 90, 0), Color.FromArgb(255, 250, 240, 200) },
                 new object[] { fl.Font.Size, fl.Font.Style, fl.ForeColor, fl.BackColor });
+            // The columns keep the widths saved with the other font.
+            Paint(fl).Dispose();
+            Assert.Equal(saved, widths());
             App.Exit((FormMain)fl.ParentForm);
         }
 
@@ -385,15 +402,16 @@ namespace Quavaza.Tests
         public void DuplicateCheck()
         {
             // Files of equal size and bytes: the newer copies are listed, and the offer to delete
-            // them all is answered with Yes, the delete dialog with 実行.
-            string d = Folder("a.txt=same", "b.txt=same", "c.txt=other", "d.txt=diff");
+            // them all is answered with Yes, the delete dialog with 実行. The last size group
+            // begins with a file that differs from the pair after it.
+            string d = Folder("a.txt=same", "b.txt=same", "c.txt=other", "d.txt=diff", "p.txt=p-------", "q.txt=q-------", "r.txt=q-------");
             File.SetLastWriteTime(Path.Combine(d, "a.txt"), DateTime.Now.AddDays(-1));
             FormMain f = App.Start(null, "f0=" + d);
             f.mConfig.swGomibako = false;
             using (App.Reply("Yes"))
             using (App.Answer<FormFileDelete>(x => ((Button)x.AcceptButton).PerformClick()))
                 App.Menu(App.Filer(f).mFileList, "重複ファイルチェック");
-            Assert.Equal(new[] { "a.txt", "c.txt", "d.txt" }, Directory.GetFiles(d).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(new[] { "a.txt", "c.txt", "d.txt", "p.txt", "q.txt" }, Directory.GetFiles(d).Select(Path.GetFileName).OrderBy(n => n));
             App.Exit(f);
         }
 

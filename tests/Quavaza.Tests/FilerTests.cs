@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -20,8 +22,10 @@ namespace Quavaza.Tests
             Assert.StartsWith("[3/3] " + d, App.Head(App.Filer(f, 2)));
             Assert.Same(App.Filer(f, 2), f.mConfig.mCurrentFiler);
 
-            App.Menu(App.Filer(f, 1).mFileList, "レイアウト", "ペインを閉じる");
+            App.Menu(App.Filer(f, 2).mFileList, "レイアウト", "ペインを閉じる");
             Assert.Equal(2, f.mConfig.Pages[0].Filers.Count);
+            Assert.Contains(f.mConfig.mCurrentFiler, f.mConfig.Pages[0].Filers);
+            Assert.Same(f.mConfig.mCurrentFiler, f.mConfig.Pages[0].filer0);
             Assert.StartsWith("[2/2] " + d, App.Head(App.Filer(f, 1)));
             Assert.Same(App.Filer(f, 1), ((SplitContainer)App.Filer(f, 0).Parent.Parent).Panel2.Controls[0]);
             App.Exit(f);
@@ -48,6 +52,12 @@ namespace Quavaza.Tests
             list.ListBackSpace();
             Assert.Equal(d, filer.mDirName);
             Assert.Equal("sub", list.mList[list.mCurrentIndex].Name);
+
+            // Shift + Down twice selects sub, a.txt and b.txt, each once.
+            for (int i = 0; i < 2; i++)
+                typeof(FileList).GetMethod("ProcessDialogKey", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(list, new object[] { Keys.Shift | Keys.Down });
+            Assert.Equal(new[] { 1, 2, 3 }, list.mSelectedList.OrderBy(i => i));
             App.Exit(f);
         }
 
