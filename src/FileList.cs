@@ -3486,6 +3486,32 @@ namespace Quavaza
         }
 
         //----------------------------------------------
+        // Takes the entry named name out of every list of folder dir, or puts add into them when
+        // it is given: the cached list and the list of each pane that shows dir. A folder goes in
+        // after the last folder, and each pane's mDirMax is the folder count again.
+        public void ListUpdate(string dir, string name, Cell add)
+        {
+            List<List<Cell>> lists = new List<List<Cell>>();
+            List<Cell> z = mConfig.GetList(dir);
+            if (z != null) lists.Add(z);
+            foreach (PageInfo p in mConfig.Pages)
+                foreach (Filer f in p.Filers)
+                    if (f.mDirName == dir && f.mFileList != null && f.mFileList.mList != null && !lists.Contains(f.mFileList.mList))
+                        lists.Add(f.mFileList.mList);
+
+            foreach (List<Cell> l in lists)
+            {
+                if (add == null) l.Remove(GetCell(l, name));
+                int i = 1;
+                while (i < l.Count && l[i].Type == Lang.TYPE_FOLDER) i++;
+                if (add != null) l.Insert(add.Type == Lang.TYPE_FOLDER ? i++ : l.Count, add);
+                foreach (PageInfo p in mConfig.Pages)
+                    foreach (Filer f in p.Filers)
+                        if (f.mFileList != null && f.mFileList.mList == l) f.mFileList.mDirMax = i;
+            }
+        }
+
+        //----------------------------------------------
         // ファイルリスト中にファイル名が在るかどうか調べて結果を返す
         public Cell GetCell(List<Cell> list, String name)
         {

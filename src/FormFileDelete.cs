@@ -291,24 +291,9 @@ namespace Quavaza
                     break;
                 }
 
-                // Removes the deleted entry from the cached list of its folder, if one is cached.
-                List<Cell> l = mConfig.GetList(t_currentdir);
-                if (l != null)
-                {
-                    Cell p = mParent.mFileList.GetCell(l, Path.GetFileName(s));
-                    if (p != null) l.Remove(p);
-                }
-
-                if (t_currentdir == mParent.mDirName)
-                {
-                    // Also removes it from the list on display when that folder is shown, unless
-                    // that list is the same one already updated above.
-                    if (l != mParent.mFileList.mList)
-                    {
-                        Cell x = mParent.mFileList.GetCell(mParent.mFileList.mList, Path.GetFileName(s));
-                        if (x != null) mParent.mFileList.mList.Remove(x);
-                    }
-                }
+                // Removes the deleted entry from the cached list of its folder and from each
+                // pane's list of it.
+                mParent.mFileList.ListUpdate(t_currentdir, Path.GetFileName(s), null);
                 if (b_dir)
                 {
                     // Refreshes the tree so the deleted folder disappears from it.

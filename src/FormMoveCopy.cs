@@ -386,14 +386,9 @@ namespace Quavaza
 							this.Refresh();
 							continue;		
 						}
-						// The stale cached entry for the replaced file is removed. A fresh one is
-						// added after the copy.
-						List<Cell> l = mConfig.GetList(DestDir.Text);
-						if(l != null)
-						{
-							Cell c = mParent.mFileList.GetCell(l,Path.GetFileName(df));
-							if(c != null)l.Remove(c);
-						}
+						// The stale entry for the replaced file is removed from the destination's
+						// lists. A fresh one is added after the copy.
+						mParent.mFileList.ListUpdate(DestDir.Text,Path.GetFileName(df),null);
 					}
 					if(moveMode == 4)
 					{ // 自動（後に変更枝）
@@ -511,8 +506,8 @@ namespace Quavaza
 					}
 				}
 
-				// The cached listing of the destination, if there is one, gets an entry for the
-				// new item, so it can be shown without a rescan.
+				// The lists of the destination, if it is cached, get an entry for the new item, so
+				// it can be shown without a rescan.
 				List<Cell> list = mConfig.GetList(DestDir.Text);
 				if(list != null)
 				{
@@ -523,7 +518,7 @@ namespace Quavaza
 						Cell cel = new Cell(di2.Name);
 						cel.FullName = di2.FullName;
 						cel.Type = TYPE_FOLDER;
-						list.Add(cel);
+						mParent.mFileList.ListUpdate(DestDir.Text,null,cel);
 					}
 					else
 					{
@@ -544,28 +539,12 @@ namespace Quavaza
 						}
 						cel.Length = fi.Length;
 						cel.LastWriteTime = fi.LastWriteTime;
-						list.Add(cel);
+						mParent.mFileList.ListUpdate(DestDir.Text,null,cel);
 					}
 				}	
 				if(Mode == 1)
 				{ // 移動
-					List<Cell> list2 = mConfig.GetList(SrcDir);
-					if(list2 != null)
-					{
-						Cell cell = mParent.mFileList.GetCell(list2,Path.GetFileName(tf));
-						if(cell != null)list2.Remove(cell);
-					}
-					// When the source folder is the one on display, the entry is also dropped from
-					// the shown list if that list is a separate object from the cached one.
-					if(SrcDir == mParent.mDirName)
-					{ // ファイルリストが表示中のものなら解除も行う
-						if(list2 != mParent.mFileList.mList)
-						{
-							Cell cell = mParent.mFileList.GetCell(mParent.mFileList.mList,Path.GetFileName(tf));
-							if(cell != null) mParent.mFileList.mList.Remove(cell);
-							
-						}
-					}
+					mParent.mFileList.ListUpdate(SrcDir,Path.GetFileName(tf),null);
 				}
 				// Removing the head of the list and advancing the bar keeps the item count and the
 				// bar in step.

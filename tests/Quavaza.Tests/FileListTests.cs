@@ -149,10 +149,15 @@ namespace Quavaza.Tests
         [Fact]
         public void SelectAll()
         {
-            FormMain f = App.Start(null, "f0=" + Folder("sub/", "a.txt", "b.txt"));
+            string d = Folder("sub/", "a.txt", "b.txt");
+            FormMain f = App.Start(null, "f0=" + d);
             FileList fl = App.Filer(f).mFileList;
             App.Menu(fl, "全て選択");
             Assert.Equal(new[] { 2, 3 }, fl.mSelectedList);
+            // After a folder is moved out, still every file and no folder.
+            new FormMoveCopy(App.Filer(f), 1, new[] { Path.Combine(d, "sub") }, App.NewDir()).OK_Click(null, null);
+            App.Menu(fl, "全て選択");
+            Assert.Equal(new[] { 1, 2 }, fl.mSelectedList);
             App.Exit(f);
         }
 
@@ -209,6 +214,8 @@ namespace Quavaza.Tests
             f.mConfig.swConDirDelete = false;
             App.Activate(new FormFileDelete(F, new[] { p("e") }));
             Assert.False(Directory.Exists(p("e")));
+            App.Menu(F.mFileList, "並べ替え", "ファイル名");   // threw when the folder count was stale
+            Assert.Empty(Names(F.mFileList));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
             App.Exit(f);
         }
@@ -217,9 +224,9 @@ namespace Quavaza.Tests
         public void MoveCopyTo()
         {
             string d = Folder("a.txt=a", "sub/", "sub/in.txt=i");
-            string dest = Folder();
-            FormMain f = App.Start(null, "f0=" + d);
-            Filer F = App.Filer(f);
+            string dest = Folder("e/");
+            FormMain f = App.Start("<TabPage>\nPageLayoutFormat:H01\nDistance:150\n<Filer>\nDirName:Top\n<Filer>\nDirName:Top\n", "f0=" + d, "f1=" + d);
+            Filer F = App.Filer(f), G = App.Filer(f, 1);
 
             // The folder browser gives the destination; it then heads the history, which the
             // next dialog offers.
@@ -233,11 +240,15 @@ namespace Quavaza.Tests
             new FormMoveCopy(F, 2, new[] { Path.Combine(d, "a.txt") }, "").OK_Click(null, null);
             Assert.Equal(dest, f.mConfig.DestDirList[0]);
 
-            // A folder moves with its contents.
-            new FormMoveCopy(F, 1, new[] { Path.Combine(d, "sub") }, "").OK_Click(null, null);
+            // A folder moves with its contents, out of both panes on its folder; one copied in
+            // comes before the files.
+            new FormMoveCopy(G, 1, new[] { Path.Combine(d, "sub") }, "").OK_Click(null, null);
             Assert.True(File.Exists(Path.Combine(dest, "a.txt")) && File.Exists(Path.Combine(d, "a.txt")));
             Assert.True(File.Exists(Path.Combine(dest, "sub", "in.txt")));
             Assert.Equal(new[] { "a.txt" }, Names(F.mFileList));
+            new FormMoveCopy(G, 2, new[] { Path.Combine(dest, "e") }, d).OK_Click(null, null);
+            Assert.Equal(new[] { "e", "a.txt" }, Names(F.mFileList));
+            Assert.Equal(new[] { "e", "a.txt" }, Names(G.mFileList));
 
             // A folder goes into a sibling whose name begins with its own.
             string sub2 = Directory.CreateDirectory(Path.Combine(dest, "sub2")).FullName;
