@@ -3487,28 +3487,31 @@ namespace Quavaza
 
         //----------------------------------------------
         // Takes the entry named name out of every list of folder dir, or puts add into them when
-        // it is given: the cached list and the list of each pane that shows dir. A folder goes in
-        // after the last folder, and each pane's mDirMax is the folder count again.
+        // it is given: the list of each pane that shows dir, and the cached list when no pane
+        // holds it. Each load makes a new list, so no two panes share one.
         public void ListUpdate(string dir, string name, Cell add)
         {
-            List<List<Cell>> lists = new List<List<Cell>>();
             List<Cell> z = mConfig.GetList(dir);
-            if (z != null) lists.Add(z);
             foreach (PageInfo p in mConfig.Pages)
                 foreach (Filer f in p.Filers)
-                    if (f.mDirName == dir && f.mFileList != null && f.mFileList.mList != null && !lists.Contains(f.mFileList.mList))
-                        lists.Add(f.mFileList.mList);
+                {
+                    FileList c = f.mFileList;
+                    if (f.mDirName != dir || c == null || c.mList == null) continue;
+                    if (c.mList == z) z = null;
+                    c.mDirMax = ListUpdate(c.mList, name, add);
+                }
+            if (z != null) ListUpdate(z, name, add);
+        }
 
-            foreach (List<Cell> l in lists)
-            {
-                if (add == null) l.Remove(GetCell(l, name));
-                int i = 1;
-                while (i < l.Count && l[i].Type == Lang.TYPE_FOLDER) i++;
-                if (add != null) l.Insert(add.Type == Lang.TYPE_FOLDER ? i++ : l.Count, add);
-                foreach (PageInfo p in mConfig.Pages)
-                    foreach (Filer f in p.Filers)
-                        if (f.mFileList != null && f.mFileList.mList == l) f.mFileList.mDirMax = i;
-            }
+        // A folder goes in after the last folder, a file at the end. Returns the new folder
+        // count (mDirMax), the parent entry included.
+        int ListUpdate(List<Cell> l, string name, Cell add)
+        {
+            if (add == null) l.Remove(GetCell(l, name));
+            int i = 1;
+            while (i < l.Count && l[i].Type == Lang.TYPE_FOLDER) i++;
+            if (add != null) l.Insert(add.Type == Lang.TYPE_FOLDER ? i++ : l.Count, add);
+            return i;
         }
 
         //----------------------------------------------
