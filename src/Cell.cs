@@ -77,10 +77,6 @@ namespace Quavaza
             this.FullName = fi.FullName;
             this.Length = fi.Length;
             this.LastWriteTime = fi.LastWriteTime;
-            // Each assignment overwrites the one before, so LastWriteTime ends up holding the last
-            // access time.
-            this.LastWriteTime = fi.CreationTime;
-            this.LastWriteTime = fi.LastAccessTime;
         }
         //-------------------------------------------
         public string Extension
@@ -105,19 +101,19 @@ namespace Quavaza
             {
                 System.IO.FileInfo fi = new System.IO.FileInfo(FullName);
                 System.IO.FileStream fs = fi.OpenRead();
-                System.IO.BinaryReader br =
-                    new System.IO.BinaryReader(fs);
+                byte[] bs;
                 // The length is cast to int, so a file over int.MaxValue bytes fails the cast or
-                // the read and lands in the catch below.
-                byte[] bs = br.ReadBytes((int)fi.Length);
-                br.Close();
+                // the read and lands in the catch below, with the file closed.
+                using (System.IO.BinaryReader br =
+                    new System.IO.BinaryReader(fs))
+                    bs = br.ReadBytes((int)fi.Length);
 
                 System.IO.MemoryStream ms =
                     new System.IO.MemoryStream(bs);
                 // The whole file is copied into memory first, so the image is decoded from the
                 // MemoryStream and not from the file on disk.
                 if (this.Extension == "ICO")
-                    image = new System.Drawing.Icon(ms).ToBitmap();
+                    using (System.Drawing.Icon ic = new System.Drawing.Icon(ms)) image = ic.ToBitmap();
                 else
                     image = new System.Drawing.Bitmap(ms);
             }

@@ -1235,6 +1235,7 @@ namespace Quavaza
                 if (mOrgSplitX4 - n - mOrgSplitX3 < minW) n = (mOrgSplitX4 - minW - mOrgSplitX3);
                 spliterX4.Left = mOrgSplitX4 - n;
             }
+            g.Dispose();
             Disp();
         }
 
@@ -1371,6 +1372,7 @@ namespace Quavaza
                 spliterX4.Left = x;
             }
             else return;
+            g.Dispose();
             Disp();
         }
 
@@ -1983,6 +1985,11 @@ namespace Quavaza
                     dirName = "Top";
                 }
             }
+
+		    // The thumbnail thread reads mList, so it ends before the list is swapped; the
+		    // repaint below starts a new one.
+		    SwThreadEnd = true;
+		    if (ThreadThumMake != null) ThreadThumMake.Join();
 
 		    int i;
 		    // Positions, cursor and selection are reset before either list is built.
@@ -3025,6 +3032,8 @@ namespace Quavaza
             // コマンドラインを読み込む
             string shellValue = (string)findShellKey.GetValue("");
             findShellKey.Close();
+            if (shellValue == null)
+                return ("");
 
             // 実行ファイル名を取得する
             char[] delimiters = { '"' };
@@ -3110,10 +3119,9 @@ namespace Quavaza
                 {
                     System.IO.FileInfo file = new System.IO.FileInfo(c.FullName);
                     System.IO.FileStream stream = file.OpenRead();
-                    System.IO.BinaryReader reader = new System.IO.BinaryReader(stream);
-
-                    byte[] data = reader.ReadBytes((int)file.Length);
-                    reader.Close();
+                    byte[] data;
+                    using (System.IO.BinaryReader reader = new System.IO.BinaryReader(stream))
+                        data = reader.ReadBytes((int)file.Length);
                     MemoryStream mr1 = new MemoryStream(data);
                     im = new Bitmap(mr1);
                 }
@@ -3136,6 +3144,7 @@ namespace Quavaza
                     int h = (int)((double)im.Width * scl);
                     int v = (int)((double)im.Height * scl);
                     c.Thum = new Bitmap(im, h, v);
+                    im.Dispose();
                 }
 
             }
@@ -3408,22 +3417,30 @@ namespace Quavaza
                 progress.Value = x;
                 progress.Message = msg + "(" + x + "/" + progress.Maximum + ")　重複ファイル：" + (keepList.Count - 1);
 
-                if (buf1 == null)
+                // An unreadable file ends the check with its error, and closes the progress.
+                try
                 {
-                    // 比較元ファイルを読み込む
-					System.IO.FileInfo file1 = new System.IO.FileInfo(c.FullName);
-					System.IO.FileStream stream1 = file1.OpenRead();
-					System.IO.BinaryReader reader1 = new System.IO.BinaryReader(stream1);
-					buf1 = reader1.ReadBytes((int)c.Length);
-					reader1.Close();
-                }
+                    if (buf1 == null)
+                    {
+                        // 比較元ファイルを読み込む
+                        System.IO.FileInfo file1 = new System.IO.FileInfo(c.FullName);
+                        System.IO.FileStream stream1 = file1.OpenRead();
+                        using (System.IO.BinaryReader reader1 = new System.IO.BinaryReader(stream1))
+                            buf1 = reader1.ReadBytes((int)c.Length);
+                    }
 
-                // 比較する方ファイルを読み込む
-                System.IO.FileInfo file2 = new System.IO.FileInfo(r.FullName);
-                System.IO.FileStream stream2 = file2.OpenRead();
-                System.IO.BinaryReader reader2 = new System.IO.BinaryReader(stream2);
-                buf2 = reader2.ReadBytes((int)r.Length);
-                reader2.Close();
+                    // 比較する方ファイルを読み込む
+                    System.IO.FileInfo file2 = new System.IO.FileInfo(r.FullName);
+                    System.IO.FileStream stream2 = file2.OpenRead();
+                    using (System.IO.BinaryReader reader2 = new System.IO.BinaryReader(stream2))
+                        buf2 = reader2.ReadBytes((int)r.Length);
+                }
+                catch (Exception exc)
+                {
+                    progress.Dispose();
+                    MessageBox.Show(mLang.GetValue("ErrFileRead") + "\n" + exc.ToString(), "Quavaza Error");
+                    return;
+                }
 
                 // バッファの中身を比較
                 for (i = 0; i < r.Length; i++)
@@ -3439,7 +3456,7 @@ namespace Quavaza
                 }
 
                 // 新しいファイルを比較元に残し、古いほうを重複ファイルとする
-                if (c.LastWriteTime <= r.LastWriteTime)
+                if (c.LastWriteTime >= r.LastWriteTime)
                 {
                     keepList.Add(r);
                 }

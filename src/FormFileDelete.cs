@@ -41,6 +41,7 @@ namespace Quavaza
             mLang = mParent.mLang;
             TYPE_FOLDER = mLang.GetValue("ConstFolder");
             this.Font = mParent.Font;
+            this.KeyPreview = true;     // Y and N act also while a button has the focus
 
             Files = files;
 

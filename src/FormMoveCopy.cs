@@ -218,6 +218,7 @@ namespace Quavaza
 			fb.mDir = Directory.GetCurrentDirectory();
 			fb.ShowDialog();
 			DestDir.Text = fb.mDir;
+			fb.Dispose();
 		}
 		/// <summary>
 		/// Only raises the flag. The copy loops poll it between steps, and Application.DoEvents
@@ -304,7 +305,11 @@ namespace Quavaza
 				Label1.Text = Msg + string.Format("({0}/{1})",ProgressBar1.Value,mFiles.Count);
 				this.Refresh();
 				Application.DoEvents();		
-				if(SwStop) return;
+				if(SwStop)
+				{
+					Result = false;
+					return;
+				}
 				// Every finished or skipped item is removed from the head of SrcFiles, so index 0
 				// is always the current item.
 				SrcFiles.SelectedIndex = 0;
@@ -348,6 +353,7 @@ namespace Quavaza
 					// and 4 picks a new numbered name.
 					if(moveMode == 0)
 					{
+						Result = false;
 						return;
 					}
 					if(moveMode == 1)
@@ -560,18 +566,19 @@ namespace Quavaza
 		private void FileCopy(string src,string dest)
 		{
 			FileInfo f1;
-			FileStream fr,fw;
+			FileStream fr = null,fw;
 			int r;
 			byte[] buff;
 			try
 			{
 				f1 = new FileInfo(src);
 
-				fr = f1.Open(FileMode.Open);
+				fr = f1.OpenRead();
 				fw = File.Open(dest,FileMode.Create);
 			}
 			catch(Exception exc)
 			{
+				if(fr != null) fr.Close();
 				MessageBox.Show(exc.ToString(),"FileCopy");
 				Result = false;
 				return;
@@ -663,9 +670,12 @@ namespace Quavaza
 			string[] files = Directory.GetFiles(src);
 			if(files.Length > 0)
 			{
+				// The nested run leaves the destination history as the user's own runs made it.
+				List<string> history = new List<string>(mConfig.DestDirList);
 				FormMoveCopy form2 = new FormMoveCopy(mParent,2,files,dest);
 				form2.ShowDialog();
-				Result = form2.Result;
+				if(form2.Result != true) Result = false;
+				mConfig.DestDirList = history;
 				form2.Dispose();
 			}
 		}

@@ -122,7 +122,8 @@ namespace Quavaza
                 }
                 else
                 {
-                    if (System.IO.File.Exists(choatmae))
+                    // A change of letter case alone finds the entry itself where case is ignored.
+                    if (System.IO.File.Exists(choatmae) && string.Compare(chotmae, choatmae, true) != 0)
                     {
                         DialogResult r = MessageBox.Show("同名のファイルが存在しています！\n処理を中断しますか？", "Quavaza Warning", MessageBoxButtons.YesNo);
                         if (r == DialogResult.Yes)

@@ -98,6 +98,15 @@ namespace Quavaza.Tests
             App.Menu(fl, "並べ替え", "種類");
             Assert.Equal(new[] { "sub", "b", "a.dat", "c.txt" }, Names(fl));
             Assert.False(App.Filer(f).SortReverse);
+
+            // A type whose open command has no value is painted with the plain file icon.
+            var root = Microsoft.Win32.Registry.ClassesRoot;
+            using (var k = root.CreateSubKey(".qvz")) k.SetValue("", "qvzfile");
+            root.CreateSubKey(@"qvzfile\shell\open\command").Close();
+            File.WriteAllText(Path.Combine(d, "d.qvz"), "");
+            App.Menu(fl, "最新状態に更新");
+            try { Paint(fl).Dispose(); }
+            finally { root.DeleteSubKey(".qvz"); root.DeleteSubKeyTree("qvzfile"); }
             App.Exit(f);
         }
 
@@ -255,6 +264,14 @@ namespace Quavaza.Tests
             using (App.Reply("OK"))
                 new FormMoveCopy(F, 1, new[] { Path.Combine(dest, "sub") }, sub2).OK_Click(null, null);
             Assert.True(File.Exists(Path.Combine(sub2, "sub", "in.txt")));
+
+            // A stop in the copy of a subfolder's files stops the whole run.
+            string s = Folder("s/", "s/sub/", "s/sub/x.txt", "s/y.txt", "z.txt"), to = App.NewDir();
+            int n = 0;
+            using (App.Answer<FormMoveCopy>(m => { if (n++ == 0) m.CancelButton.PerformClick(); ((Button)m.AcceptButton).PerformClick(); }))
+                new FormMoveCopy(F, 2, new[] { Path.Combine(s, "s"), Path.Combine(s, "z.txt") }, to).OK_Click(null, null);
+            Assert.Equal(2, n);
+            Assert.False(File.Exists(Path.Combine(to, "z.txt")));
             App.Exit(f);
         }
 
@@ -412,17 +429,24 @@ namespace Quavaza.Tests
         [Fact]
         public void DuplicateCheck()
         {
-            // Files of equal size and bytes: the newer copies are listed, and the offer to delete
+            // Files of equal size and bytes: the older copies are listed, and the offer to delete
             // them all is answered with Yes, the delete dialog with 実行. The last size group
             // begins with a file that differs from the pair after it.
             string d = Folder("a.txt=same", "b.txt=same", "c.txt=other", "d.txt=diff", "p.txt=p-------", "q.txt=q-------", "r.txt=q-------");
-            File.SetLastWriteTime(Path.Combine(d, "a.txt"), DateTime.Now.AddDays(-1));
+            foreach (string n in new[] { "a.txt", "r.txt" })
+                File.SetLastWriteTime(Path.Combine(d, n), DateTime.Now.AddDays(-1));
             FormMain f = App.Start(null, "f0=" + d);
             f.mConfig.swGomibako = false;
             using (App.Reply("Yes"))
             using (App.Answer<FormFileDelete>(x => ((Button)x.AcceptButton).PerformClick()))
                 App.Menu(App.Filer(f).mFileList, "重複ファイルチェック");
-            Assert.Equal(new[] { "a.txt", "c.txt", "d.txt", "p.txt", "q.txt" }, Directory.GetFiles(d).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(new[] { "b.txt", "c.txt", "d.txt", "p.txt", "q.txt" }, Directory.GetFiles(d).Select(Path.GetFileName).OrderBy(n => n));
+
+            // A listed file that is gone ends the check with its error.
+            File.Delete(Path.Combine(d, "q.txt"));
+            using (App.Reply("OK"))
+                App.Menu(App.Filer(f).mFileList, "重複ファイルチェック");
+            Assert.True(File.Exists(Path.Combine(d, "p.txt")));
             App.Exit(f);
         }
 
