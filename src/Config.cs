@@ -4,6 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
 using System.IO;
+using System.Globalization;
 
 namespace Quavaza
 {
@@ -260,20 +261,20 @@ namespace Quavaza
                         else if (tag == "DirTreeFont")
                         {
                             string[] a = val.Split(',');
-                            // Font values are "name,size,style"; fewer than three parts, or a font
-                            // name that contains a comma, throws and sends the whole load to the
-                            // catch.
-                            filer.DirTreeFont = new Font(a[0],(float)Convert.ToDouble(a[1]),(FontStyle)Convert.ToInt32(a[2]));
+                            // Font values are "name,size,style", the size with a decimal point
+                            // whatever the culture; fewer than three parts, or a font name that
+                            // contains a comma, throws and sends the whole load to the catch.
+                            filer.DirTreeFont = new Font(a[0],(float)Convert.ToDouble(a[1], CultureInfo.InvariantCulture),(FontStyle)Convert.ToInt32(a[2]));
                         }
                         else if (tag == "FileListFont")
                         {
                             string[] a = val.Split(',');
-                            filer.FileListFont = new Font(a[0],(float)Convert.ToDouble(a[1]),(FontStyle)Convert.ToInt32(a[2]));
+                            filer.FileListFont = new Font(a[0],(float)Convert.ToDouble(a[1], CultureInfo.InvariantCulture),(FontStyle)Convert.ToInt32(a[2]));
                         }
                         else if (tag == "ViewFont")
                         {
                             string[] a = val.Split(',');
-                            filer.ViewFont = new Font(a[0],(float)Convert.ToDouble(a[1]),(FontStyle)Convert.ToInt32(a[2]));
+                            filer.ViewFont = new Font(a[0],(float)Convert.ToDouble(a[1], CultureInfo.InvariantCulture),(FontStyle)Convert.ToInt32(a[2]));
                         }
                         else if (tag == "DirTreeFColor")
                             filer.DirTreeFColor = Color.FromArgb(Convert.ToInt32(val));
@@ -343,8 +344,8 @@ namespace Quavaza
             }
             catch (Exception e)
             {
-                // After a failed read, pages and lists already parsed are kept and SetDefault adds
-                // one more page on top.
+                // After a failed read, the global settings and lists already parsed are kept and
+                // SetDefault replaces the pages with its single one.
                 MessageBox.Show("Config File Read Error!\n" + e.ToString(), "Config");
                 SetDefault();
             }
@@ -421,11 +422,12 @@ namespace Quavaza
                             sw.WriteLine("LayoutFormat:" + filer.LayoutFormat);
                             sw.WriteLine("Distance1:" + filer.Distance1.ToString());
                             sw.WriteLine("Distance2:" + filer.Distance2.ToString());
-                            // The size is written with the current culture; a decimal comma would
-                            // add a fourth part and shift the fields the reader splits.
-                            sw.WriteLine("DirTreeFont:" + filer.DirTreeFont.Name + "," + filer.DirTreeFont.Size.ToString() + "," + ((int)filer.DirTreeFont.Style).ToString());
-                            sw.WriteLine("FileListFont:" + filer.FileListFont.Name + "," + filer.FileListFont.Size.ToString() + "," + ((int)filer.FileListFont.Style).ToString());
-                            sw.WriteLine("ViewFont:" + filer.ViewFont.Name + "," + filer.ViewFont.Size.ToString() + "," + ((int)filer.ViewFont.Style).ToString());
+                            // The size is written with a decimal point whatever the culture, as a
+                            // decimal comma would add a fourth part and shift the fields the reader
+                            // splits.
+                            sw.WriteLine("DirTreeFont:" + filer.DirTreeFont.Name + "," + filer.DirTreeFont.Size.ToString(CultureInfo.InvariantCulture) + "," + ((int)filer.DirTreeFont.Style).ToString());
+                            sw.WriteLine("FileListFont:" + filer.FileListFont.Name + "," + filer.FileListFont.Size.ToString(CultureInfo.InvariantCulture) + "," + ((int)filer.FileListFont.Style).ToString());
+                            sw.WriteLine("ViewFont:" + filer.ViewFont.Name + "," + filer.ViewFont.Size.ToString(CultureInfo.InvariantCulture) + "," + ((int)filer.ViewFont.Style).ToString());
                             sw.WriteLine("DirTreeFColor:" + filer.DirTreeFColor.ToArgb().ToString());
                             sw.WriteLine("FileListFColor:" + filer.FileListFColor.ToArgb().ToString());
                             sw.WriteLine("ViewFColor:" + filer.ViewFColor.ToArgb().ToString());
@@ -465,8 +467,8 @@ namespace Quavaza
 
         public void SetDefault()
         {
-            // This adds a page rather than replacing the list, so it assumes Pages is empty when
-            // called.
+            // Pages parsed before a read error are dropped, so the default page is Pages[0].
+            this.Pages.Clear();
             this.Pages.Add(new PageInfo());
             this.Pages[0].PageLayoutFormat = "0";
 

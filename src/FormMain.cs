@@ -466,6 +466,7 @@ namespace Quavaza {
             sc.Panel2.Controls.Clear();
 
             mConfig.Pages[0].Filers.Remove(f);	// パス一覧リストから指定フィラーを削除する
+            f.Dispose();
             // Names are renumbered so they stay F0..F(n-1) in list order after a removal.
             for (int i=0; i<mConfig.Pages[0].Filers.Count; i++) {
                 f=mConfig.Pages[0].Filers[i];
@@ -488,6 +489,7 @@ namespace Quavaza {
             fUB.Dispose();
         }
         public void UB_Make() {
+            while (this.flowLayoutPanel1.Controls.Count>1) this.flowLayoutPanel1.Controls[1].Dispose();
             this.flowLayoutPanel1.Controls.Clear();
             // button1 is added back first, so the define button stays at the front of the toolbar.
             this.flowLayoutPanel1.Controls.Add(this.button1);
@@ -601,7 +603,7 @@ namespace Quavaza {
                             // The first selected file is passed as one quoted argument, so
                             // spaces in its path are kept together.
                             psi.Arguments="\""+prm_+"\"";
-                            System.Diagnostics.Process.Start(psi);
+                            using (System.Diagnostics.Process.Start(psi)) { }
                         }
                         catch(Exception ex) {
                             System.Windows.Forms.MessageBox.Show(ex.ToString(), "ExecCmdLine Error!");
@@ -611,7 +613,7 @@ namespace Quavaza {
                     }
                 }
                 try {
-                    System.Diagnostics.Process.Start(prog_);
+                    using (System.Diagnostics.Process.Start(prog_)) { }
                 }
                 catch(Exception ex) {
                     System.Windows.Forms.MessageBox.Show(ex.ToString(), "ExecCmdLine Error!");

@@ -127,9 +127,8 @@ public class FormPrint : Form
         for( int i = 0; i < PDoc.PrinterSettings.PaperSizes.Count; i++ ){
             ComboBoxPaperSize.Items.Add( PDoc.PrinterSettings.PaperSizes[i] );
         }
-        // Unlike the paper sources below, this selection assumes the printer reports at least one
-        // paper size.
-        ComboBoxPaperSize.SelectedIndex = 0;
+        // With no printer installed the list is empty and nothing is selected.
+        if( ComboBoxPaperSize.Items.Count > 0 ) ComboBoxPaperSize.SelectedIndex = 0;
         // Mono lists a 0 x 0 "Custom" size first for CUPS printers, which cannot be previewed, so
         // the printer's default size is selected when it is in the list.
         for( int i = 0; i < ComboBoxPaperSize.Items.Count; i++ ){
@@ -290,8 +289,9 @@ public class FormPrint : Form
         for( int i = 0; i < PDoc.PrinterSettings.PrinterResolutions.Count; i++ ){
             ComboBoxPrintResolution.Items.Add( PDoc.PrinterSettings.PrinterResolutions[i] );
         }
-        // The first reported resolution is the initial choice. Items display their Kind.
-        ComboBoxPrintResolution.SelectedIndex = 0;
+        // The first reported resolution is the initial choice, when the printer reports any. Items
+        // display their Kind.
+        if( ComboBoxPrintResolution.Items.Count > 0 ) ComboBoxPrintResolution.SelectedIndex = 0;
 
         // ------------------------------
         //      対象ページ
@@ -539,8 +539,8 @@ public class FormPrint : Form
     {
         // Settings are reapplied just before printing, so anything changed since the last preview
         // is included. Because this button's DialogResult is OK, the form closes once this handler
-        // returns.
-        this.SetPrintDocument();
+        // returns, unless the printer is not valid: then nothing is printed and the form stays.
+        if( !this.SetPrintDocument() ){ this.DialogResult = DialogResult.None; return; }
         // On Mono the preview leaves its own controller in the document, so a printing one is set.
         this.PDoc.PrintController = new PrintControllerWithStatusDialog( new StandardPrintController() );
         this.PDoc.Print();
@@ -565,12 +565,12 @@ public class FormPrint : Form
             if( !this.PDoc.PrinterSettings.IsValid ) return false;
         }
 
-        // The selected index is used on the paper-size list of the current printer settings. It is
-        // taken to match the list loaded into the combo box at construction.
-        this.PDoc.DefaultPageSettings.PaperSize     = this.PDoc.PrinterSettings.PaperSizes[ComboBoxPaperSize.SelectedIndex];
+        // The selected items themselves are applied: the combo boxes were filled from the default
+        // printer's lists, which an index into another printer's lists would not match.
+        this.PDoc.DefaultPageSettings.PaperSize     = (PaperSize)ComboBoxPaperSize.SelectedItem;
         // Paper sources may be empty for some printers, so a source is set only when one is
         // selected. Otherwise the printer's default source stays.
-        if( ComboBoxPaperSource.SelectedIndex >= 0 ) this.PDoc.DefaultPageSettings.PaperSource   = this.PDoc.PrinterSettings.PaperSources[ComboBoxPaperSource.SelectedIndex];
+        if( ComboBoxPaperSource.SelectedIndex >= 0 ) this.PDoc.DefaultPageSettings.PaperSource   = (PaperSource)ComboBoxPaperSource.SelectedItem;
 
         // Exactly one of the two radio buttons is checked because they share a group box, so
         // Landscape is always assigned.
@@ -591,9 +591,9 @@ public class FormPrint : Form
                                                                                       ,(int)((int)(this.MarginBottom.Value) * 3.937)
                                                                                       );
 
-        // The resolution index refers to the list loaded from the printer settings at
-        // construction, the same way as the paper size.
-        PDoc.DefaultPageSettings.PrinterResolution  = PDoc.PrinterSettings.PrinterResolutions[ComboBoxPrintResolution.SelectedIndex];
+        // The resolution is the selected item too, the same way as the paper size, when there is
+        // one.
+        if( ComboBoxPrintResolution.SelectedIndex >= 0 ) PDoc.DefaultPageSettings.PrinterResolution  = (PrinterResolution)ComboBoxPrintResolution.SelectedItem;
         // The document name is the viewed file's name. It is what appears for the job in the print
         // queue.
         PDoc.DocumentName               = FileName;

@@ -202,13 +202,14 @@ namespace Quavaza
             base.OnActivated(e);
 
             // listBoxFileName is null when a constructor returned before building the controls.
-            if (listBoxFileName == null) return ;
+            // The lists are filled on the first activation only, so a later one (back from
+            // another window or a name clash dialog) keeps the format chosen and the files left.
+            if (listBoxFileName == null || mEencoders != null) return ;
             listBoxFileName.Items.Clear();
             for (int i = 0; i < mFileNames.Length; i++)
             {
                 this.listBoxFileName.Items.Add(Path.GetFileName(mFileNames[i]));
             }
-            // Both lists are refilled on every activation, not only the first.
             this.mEencoders = ImageCodecInfo.GetImageEncoders();
             listBoxEncoder.Items.Clear();
             for (int i = 0; i < this.mEencoders.Length; i++)
@@ -391,13 +392,13 @@ namespace Quavaza
                             wImage.Save(ms, ImageFormat.Png); // 一旦PNGで保存して中立化
                             ms.Position = 0;
 
-                            SixLabors.ImageSharp.Image img = SixLabors.ImageSharp.Image.Load<SixLabors.ImageSharp.PixelFormats.Rgba32>(ms); // ImageSharpで読み込み
-                            img.SaveAsWebp(fnameout ,
-                                new SixLabors.ImageSharp.Formats.Webp.WebpEncoder
-                                {
-                                    FileFormat = WebpFileFormatType.Lossless,
-                                    Quality = (int)quality
-                                });
+                            using (SixLabors.ImageSharp.Image img = SixLabors.ImageSharp.Image.Load<SixLabors.ImageSharp.PixelFormats.Rgba32>(ms)) // ImageSharpで読み込み
+                                img.SaveAsWebp(fnameout ,
+                                    new SixLabors.ImageSharp.Formats.Webp.WebpEncoder
+                                    {
+                                        FileFormat = WebpFileFormatType.Lossless,
+                                        Quality = (int)quality
+                                    });
                         }
                     }
                     else

@@ -247,14 +247,14 @@ ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
                 total = 9;
             }
 
-            // With yuv set only byte 1 of each pixel, the green slot, is filtered.
+            // With yuv set only byte 0 of each pixel, where ToYUV type 3 puts Y, is filtered.
             for (int pass = 0; pass < 3; pass++)
             {
-                // Forcing pass to 1 selects the second byte; the break at the loop end stops it
+                // Forcing pass to 0 selects the first byte; the break at the loop end stops it
                 // after that one channel.
-                if (yuv) pass = 1;
+                if (yuv) pass = 0;
                 nc = (byte*)data.Scan0 + pass;
-                for (R_ = 0; R_ < b.Width; R_++) temp[R_] = nc[0];
+                for (R_ = 0; R_ < b.Width; R_++) temp[R_] = nc[R_ * 3];
                 // Top and left edges are filled by repeating the current pixel, as the right and
                 // bottom edges are below.
                 p[1, 0] = p[2, 0] = nc[0];
@@ -278,7 +278,7 @@ ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
                         if (yy < y)
                         {
                             p[1, 2] = nc[Offset];
-                            p[2, 2] = nc[Offset + 3];
+                            if (xx < x) p[2, 2] = nc[Offset + 3];
                         }
                         else
                         {
@@ -366,11 +366,11 @@ PixelFormat.Format24bppRgb);
 
             for (int pass = 0; pass < 3; pass++)
             {
-                if (yuv) pass = 1;
+                if (yuv) pass = 0;
                 nc = (byte*)data.Scan0 + pass; // これはポインタ
                 for (int ii = 0; ii < b.Width; ii++)//  画像データを temp[ii]に保存
                 {
-                    temp[ii] = nc[0];//  nc の値を temp[ii]に保存
+                    temp[ii] = nc[ii * 3];//  nc の値を temp[ii]に保存
                 }
                 dataP[1, 0] = dataP[2, 0] = nc[0];
                 for (int j = 0; j < b.Height; j++)
@@ -391,7 +391,7 @@ PixelFormat.Format24bppRgb);
                         if (j < n)
                         {
                             dataP[1, 2] = nc[Offset];
-                            dataP[2, 2] = nc[Offset + 3];
+                            if (i < m) dataP[2, 2] = nc[Offset + 3];
                         }
                         else
                         {
@@ -506,7 +506,7 @@ PixelFormat.Format24bppRgb);
             nc = (byte*)data.Scan0; // これはポインタ
             for (int ii = 0; ii < b.Width; ii++)//  画像データを temp[ii]に保存
             {
-                temp[ii] = nc[0];//  nc の値を temp[ii]に保存
+                temp[ii] = nc[ii * 3];//  nc の値を temp[ii]に保存
             }
             dataP[1, 0] = dataP[2, 0] = nc[0];
             for (int j = 0; j < b.Height; j++)
@@ -527,7 +527,7 @@ PixelFormat.Format24bppRgb);
                     if (j < n)
                     {
                         dataP[1, 2] = nc[Offset];
-                        dataP[2, 2] = nc[Offset + 3];
+                        if (i < m) dataP[2, 2] = nc[Offset + 3];
                     }
                     else
                     {

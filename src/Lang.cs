@@ -30,7 +30,8 @@ namespace Quavaza
             if (File.Exists(fname) != true)
             {
                 MessageBox.Show("Lang File Not Exists!\n", "Lang");
-                // With no text file, SetDefault is skipped, so the icons and image list stay null.
+                // With no text file the names come back unchanged, but the icons are still loaded.
+                SetDefault();
                 return;
             }
             try

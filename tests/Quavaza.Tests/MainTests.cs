@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -19,6 +20,14 @@ namespace Quavaza.Tests
             Assert.NotEmpty(filer.mFileList.mList);
             Assert.All(filer.mFileList.mList, c => Assert.Equal(Lang.TYPE_DRIVE, c.Type));
             Assert.Same(f.button1, f.flowLayoutPanel1.Controls[0]);
+            App.Exit(f);
+
+            // a missing language file and a config that fails after its first page are reported;
+            // the tree keeps its icons and the one default pane is laid out
+            using (App.Reply("OK"))
+                f = App.Start("<TabPage>\nPageLayoutFormat:H01\nDistance:150\n<Filer>\nDistance1:x\n<Filer>\n", "l=none.txt");
+            Assert.NotNull(App.Filer(f).mDirTree.ImageList);
+            Assert.Single(Assert.Single(f.mConfig.Pages).Filers);
             App.Exit(f);
         }
 
@@ -54,9 +63,15 @@ namespace Quavaza.Tests
             App.Menu(App.Filer(f).mFileList, "並べ替え", "サイズ");
             f.mConfig.userBtns.Add(new UserBtn { Name = "all", Command = "SELECTALL" });
             f.mConfig.userMenus.Add(new UserMenu { Name = "cat", Command = "/bin/cat" });
+            App.Filer(f).ViewFont = new Font(App.Filer(f).ViewFont.FontFamily, 9.75f, FontStyle.Bold);
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");   // a decimal comma
             App.Exit(f, 1);
 
             FormMain g = App.Start(File.ReadAllText(App.ConfigFile));
+            CultureInfo.CurrentCulture = culture;
+            Assert.Equal(9.75f, App.Filer(g).ViewFont.Size);
+            Assert.Equal(FontStyle.Bold, App.Filer(g).ViewFont.Style);
             Assert.Equal(new Size(600, 420), g.Size);
             Assert.Equal(2, g.mConfig.Pages[0].Filers.Count);
             Assert.Equal("H01", g.mConfig.Pages[0].PageLayoutFormat);

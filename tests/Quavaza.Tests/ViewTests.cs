@@ -155,6 +155,8 @@ namespace Quavaza.Tests
                 App.Activate(s);
                 ListBox encoders = s.Controls.OfType<ListBox>().Single(b => b.TabIndex == 2);
                 encoders.SelectedIndex = encoders.Items.Cast<string>().ToList().FindIndex(t => t.EndsWith(format));
+                App.Activate(s);    // back from another window: the format chosen stays
+                Assert.EndsWith(format, (string)encoders.SelectedItem);
                 ((Button)s.AcceptButton).PerformClick();
                 s.Close();
             }
@@ -177,6 +179,13 @@ namespace Quavaza.Tests
                     for (int y = 0; y < 16; y++) b.SetPixel(x, y, Color.FromArgb(x * 16, y * 16, 200 - x * y / 2));
                 b.Save(file, ImageFormat.Png);
             }
+            string e = Path.Combine(d, "e.png");    // left column black, the rest white
+            using (Bitmap b = new Bitmap(4, 4))
+            {
+                for (int x = 0; x < 4; x++)
+                    for (int y = 0; y < 4; y++) b.SetPixel(x, y, x == 0 ? Color.Black : Color.White);
+                b.Save(e, ImageFormat.Png);
+            }
             FormMain f = App.Start(null, "f0=" + d);
             string[][] args = { new string[0], new[] { "1" }, new[] { "127" }, new string[0], new[] { "5" },
                 new string[0], new[] { "0", "0" }, new[] { "2", "1" }, new[] { "4" }, new[] { "8" }, new[] { "32" }, new[] { "2" } };
@@ -187,6 +196,23 @@ namespace Quavaza.Tests
                 Assert.Null(v.ImageFilter(no, args[no]));
                 Assert.NotEqual(before, Pixels(v.getImage()));
             }
+            // Y only: after YUV 変換 3 the two filters change Y, in blue, and leave U and V
+            foreach (int no in new[] { 6, 7 })
+            {
+                View v = Show(f, file);
+                v.ImageFilter(1, new[] { "3" });
+                Image yuv = v.getImage();
+                Assert.Null(v.ImageFilter(no, new[] { "1", "1" }));
+                Assert.Equal(Pixels(yuv, 0xFFFF00), Pixels(v.getImage(), 0xFFFF00));
+                Assert.NotEqual(Pixels(yuv, 0xFF), Pixels(v.getImage(), 0xFF));
+            }
+            // the right column's neighbours are all white: the row below's left pixel is none of them
+            foreach (var (no, a, c) in new[] { (6, new[] { "0", "0" }, Color.White), (7, new[] { "2", "0" }, Color.Black), (8, new[] { "2" }, Color.Black) })
+            {
+                View v = Show(f, e);
+                v.ImageFilter(no, a);
+                for (int y = 1; y < 3; y++) Assert.Equal(c.ToArgb(), ((Bitmap)v.getImage()).GetPixel(3, y).ToArgb());
+            }
             View w = App.Filer(f).mView;
             Image shown = w.getImage();
             Assert.NotNull(w.ImageFilter(10, new[] { "x" }));
@@ -195,12 +221,12 @@ namespace Quavaza.Tests
             App.Exit(f);
         }
 
-        static string Pixels(Image im)
+        static string Pixels(Image im, int mask = -1)
         {
             Bitmap b = (Bitmap)im;
             string s = b.Width + "x" + b.Height;
             for (int x = 0; x < b.Width; x++)
-                for (int y = 0; y < b.Height; y++) s += "," + b.GetPixel(x, y).ToArgb();
+                for (int y = 0; y < b.Height; y++) s += "," + (b.GetPixel(x, y).ToArgb() & mask);
             return s;
         }
 
