@@ -19,7 +19,7 @@ namespace Quavaza.Tests
             return d;
         }
 
-        [Fact]   // job 20
+        [Fact]
         public void FilterKeepsMatchingFiles()
         {
             string d = App.NewDir();
@@ -58,7 +58,7 @@ namespace Quavaza.Tests
             return File.Exists(file) ? File.ReadAllText(file).Trim() : null;
         }
 
-        [Fact]   // job 6
+        [Fact]
         public void UserButtonsDefinedAndRun()
         {
             string d = App.NewDir();
@@ -100,7 +100,7 @@ namespace Quavaza.Tests
             App.Exit(f);
         }
     
-        [Fact]   // job 24
+        [Fact]
         public void UserMenuOpensSelectedFile()
         {
             string d = App.NewDir();
@@ -125,7 +125,7 @@ namespace Quavaza.Tests
             App.Exit(f);
         }
 
-        [Fact]   // job 27
+        [Fact]
         public void FileTikanReplacesContents()
         {
             string d = App.NewDir();

@@ -8,7 +8,7 @@ using Xunit;
 namespace Quavaza.Tests
 {
     /// <summary>
-    /// The file list's jobs. Where a job ends in a modal dialog, the test calls that dialog's own
+    /// What the file list does. Where an action ends in a modal dialog, the test calls that dialog's own
     /// methods: OK_Click, its buttons, or OnActivated (which a dialog runs once shown under a
     /// window manager) through App.Activate.
     /// </summary>

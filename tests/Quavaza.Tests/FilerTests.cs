@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Quavaza.Tests
 {
-    /// <summary>Panes and their parts (jobs 7, 8 and 26).</summary>
+    /// <summary>Panes and their parts.</summary>
     public class FilerTests
     {
         [Fact]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Quavaza.Tests
 {
-    /// <summary>Start, command line, exit, options and help (jobs 1 to 5).</summary>
+    /// <summary>Start, command line, exit, options and help.</summary>
     public class MainTests
     {
         [Fact]

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Quavaza.Tests
 {
-    /// <summary>The viewer: preview, open, slide show, print, save, filters, full screen, delete (jobs 29 to 36).</summary>
+    /// <summary>The viewer: preview, open, slide show, print, save, filters, full screen, delete.</summary>
     public class ViewTests
     {
         static View Show(FormMain f, string file, bool open = false)
