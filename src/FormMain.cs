@@ -237,67 +237,67 @@ namespace Quavaza {
             if (pi.Filers.Count==1) {
                 pi.PageLayoutFormat="0";
             } else {
-                // This builds the same depth-first format that PageLayout reads. ni_ holds 0 when
+                // This builds the same depth-first format that PageLayout reads. ni holds 0 when
                 // Panel1 is next, 1 when Panel2 is next, and 2 when the container is done. Each
                 // panel is expected to hold exactly one control at Controls[0].
-                Stack<int> ni_=new Stack<int>();
-                Stack<SplitContainer> sc_=new Stack<SplitContainer>(); // SplitContaier
-                sc_.Push((SplitContainer)this.panel1.Controls[0]);
-                if (sc_.Peek().Orientation==Orientation.Horizontal) pi.PageLayoutFormat="H";
+                Stack<int> ni=new Stack<int>();
+                Stack<SplitContainer> sc=new Stack<SplitContainer>(); // SplitContaier
+                sc.Push((SplitContainer)this.panel1.Controls[0]);
+                if (sc.Peek().Orientation==Orientation.Horizontal) pi.PageLayoutFormat="H";
                 else pi.PageLayoutFormat="V";
-                int d=sc_.Peek().SplitterDistance; pi.Distance.Add(d);
-                ni_.Push(0);
+                pi.Distance.Add(sc.Peek().SplitterDistance);
+                ni.Push(0);
 
                 // ====== フィラー 2個以上
-                while (sc_.Count>0) {
-                    if (ni_.Peek()==0) {
+                while (sc.Count>0) {
+                    if (ni.Peek()==0) {
                         //ここからpanerl1の解析
-                        bool b=false;
+                        bool found=false;
                         for (int i=0; i<pi.Filers.Count; i++) {
                             // Filers are matched by reference, so the written digit is the Filer's
                             // position in pi.Filers. It must follow the list order.
-                            if (sc_.Peek().Panel1.Controls[0]==pi.Filers[i]) {
+                            if (sc.Peek().Panel1.Controls[0]==pi.Filers[i]) {
                                 pi.PageLayoutFormat+=i.ToString();
-                                ni_.Push(ni_.Pop()+1);
-                                b=true;
+                                ni.Push(ni.Pop()+1);
+                                found=true;
                                 break;
                             }
                         }
-                        if (b==false) {
-                            sc_.Push((SplitContainer)sc_.Peek().Panel1.Controls[0]);
-                            if (sc_.Peek().Orientation==Orientation.Horizontal) pi.PageLayoutFormat+="H";
+                        if (found==false) {
+                            sc.Push((SplitContainer)sc.Peek().Panel1.Controls[0]);
+                            if (sc.Peek().Orientation==Orientation.Horizontal) pi.PageLayoutFormat+="H";
                             else pi.PageLayoutFormat+="V";
-                            int d2=sc_.Peek().SplitterDistance; pi.Distance.Add(d2);
-                            ni_.Push(ni_.Pop()+1);
-                            ni_.Push(0);
+                            pi.Distance.Add(sc.Peek().SplitterDistance);
+                            ni.Push(ni.Pop()+1);
+                            ni.Push(0);
                         }
                     }
-                    if (ni_.Peek()==1) {
+                    if (ni.Peek()==1) {
                         //ここからpanerl2の解析
-                        bool b=false;
+                        bool found=false;
                         for (int i=0; i<pi.Filers.Count; i++) {
-                            if (sc_.Peek().Panel2.Controls[0]==pi.Filers[i]) {
+                            if (sc.Peek().Panel2.Controls[0]==pi.Filers[i]) {
                                 pi.PageLayoutFormat+=i.ToString();
-                                sc_.Pop(); ni_.Pop();
-                                b=true;
+                                sc.Pop(); ni.Pop();
+                                found=true;
                                 break;
                             }
                         }
-                        if (b==false) {
-                            sc_.Push((SplitContainer)sc_.Peek().Panel2.Controls[0]);
-                            if (sc_.Peek().Orientation==Orientation.Horizontal) pi.PageLayoutFormat+="H";
+                        if (found==false) {
+                            sc.Push((SplitContainer)sc.Peek().Panel2.Controls[0]);
+                            if (sc.Peek().Orientation==Orientation.Horizontal) pi.PageLayoutFormat+="H";
                             else pi.PageLayoutFormat+="V";
-                            int d2=sc_.Peek().SplitterDistance; pi.Distance.Add(d2);
-                            ni_.Push(ni_.Pop()+1);
-                            ni_.Push(0);
+                            pi.Distance.Add(sc.Peek().SplitterDistance);
+                            ni.Push(ni.Pop()+1);
+                            ni.Push(0);
                         }
                     }
                     // When the root's Panel2 is a Filer, the pop above empties the stacks. Peek on
                     // an empty Stack would throw.
-                    if (ni_.Count==0) return;	//------------------------------------------
-                    if (ni_.Peek()==2) {		//	上昇処理
-                        sc_.Pop();
-                        ni_.Pop();
+                    if (ni.Count==0) return;	//------------------------------------------
+                    if (ni.Peek()==2) {		//	上昇処理
+                        sc.Pop();
+                        ni.Pop();
                     }
                 }
                 //---------------------------------------------------------------  end if Filers.Count
