@@ -528,8 +528,7 @@ namespace Quavaza {
             // コマンド解析
             // =========================================
 
-            string cmd2=cmd.ToUpper();
-            string[] cmdms=cmd2.Split(' ');
+            string[] cmdms=cmd.ToUpper().Split(' ');
             if (cmdms.Length==0) return false;
             if (cmdms[0]=="EXIT") {					// アプリケーション終了
                 OnClosed(e);
@@ -586,23 +585,23 @@ namespace Quavaza {
             }
             if (cmdms[0]=="BAT") {
                 if (cmdms.Length<2) return false;
-                string prog_=cmd.Split(' ')[1];	// プログラム名は大文字にしない
-                string prm_="";
+                string prog=cmd.Split(' ')[1];	// プログラム名は大文字にしない
+                string prm="";
                 if (cmdms.Length>2) {
                     if (cmdms[2]=="%F") {
-                        FileList fl_=filer.mFileList;
-                        if (fl_.mSelectedList.Count>0&&fl_.mList.Count>0) {
-                            prm_=fl_.mList[fl_.mSelectedList[0]].FullName;
+                        FileList fl=filer.mFileList;
+                        if (fl.mSelectedList.Count>0&&fl.mList.Count>0) {
+                            prm=fl.mList[fl.mSelectedList[0]].FullName;
                         } else {
                             // This returns true so UB_Click does not show a second error after
                             // this message.
                             System.Windows.Forms.MessageBox.Show("ファイルが選択されていません！"); return true;
                         }
                         try {
-                            ProcessStartInfo psi=new ProcessStartInfo(prog_);
+                            ProcessStartInfo psi=new ProcessStartInfo(prog);
                             // The first selected file is passed as one quoted argument, so
                             // spaces in its path are kept together.
-                            psi.Arguments="\""+prm_+"\"";
+                            psi.Arguments="\""+prm+"\"";
                             using (System.Diagnostics.Process.Start(psi)) { }
                         }
                         catch(Exception ex) {
@@ -613,7 +612,7 @@ namespace Quavaza {
                     }
                 }
                 try {
-                    using (System.Diagnostics.Process.Start(prog_)) { }
+                    using (System.Diagnostics.Process.Start(prog)) { }
                 }
                 catch(Exception ex) {
                     System.Windows.Forms.MessageBox.Show(ex.ToString(), "ExecCmdLine Error!");
