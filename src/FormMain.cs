@@ -456,9 +456,9 @@ namespace Quavaza {
             SplitContainer sc=(SplitContainer)f.Parent.Parent;
             Control cnt;
             if (sc.Panel1.Controls[0]==f) {
-                cnt=(Control)sc.Panel2.Controls[0];
+                cnt=sc.Panel2.Controls[0];
             } else {
-                cnt=(Control)sc.Panel1.Controls[0];
+                cnt=sc.Panel1.Controls[0];
             }
             // Both panels are emptied before the sibling is re-parented and the container is
             // disposed, so disposing does not take the kept controls with it.
