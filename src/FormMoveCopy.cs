@@ -165,10 +165,7 @@ namespace Quavaza
 		protected override void OnResize(EventArgs e)
 		{
 			base.OnResize(e);
-			ListBox  list1 = SrcFiles;
-			TextBox tb1 = DestDir;
-			int width;
-			tb1.Width = list1.Width = DestDirList.Width = width = ClientSize.Width-mPadding*2;
+			DestDir.Width = SrcFiles.Width = DestDirList.Width = ClientSize.Width-mPadding*2;
 			ProgressBar1.Width = ProgressBar2.Width = SrcFiles.Width;
 
 			ButtonBrouse.Left = ClientSize.Width - mPadding - ButtonBrouse.Width;
