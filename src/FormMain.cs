@@ -332,10 +332,10 @@ namespace Quavaza {
             // ConfigRewrite 0 asks before saving, 1 saves without asking, and any other value
             // never saves.
             if (mConfig.ConfigRewrite==0) {
-                string t=mLang.GetValue("TitleConfig");
-                string t2=mLang.GetValue("QConfigSave");   // Config Saveの確認
+                string title=mLang.GetValue("TitleConfig");
+                string msg=mLang.GetValue("QConfigSave");   // Config Saveの確認
                 DialogResult dr=
-                    MessageBox.Show(this, t2, t,
+                    MessageBox.Show(this, msg, title,
                         MessageBoxButtons.YesNo,
                         MessageBoxIcon.Question,
                         MessageBoxDefaultButton.Button1);
