@@ -87,16 +87,16 @@ namespace Quavaza
         {
             for (int i = 0; i < mName.Length; i++)
             {
-                string chotmae = mDirname + "\\" + mName[i];
-                string choatmae = mDirname + "\\" + textBox1.Lines[i];
-                if (chotmae == choatmae)
+                string oldPath = mDirname + "\\" + mName[i];
+                string newPath = mDirname + "\\" + textBox1.Lines[i];
+                if (oldPath == newPath)
                 {
                     continue;
                 }
                 // Whether the old path is a folder decides if Directory.Move or File.Move is used.
-                if (System.IO.Directory.Exists(chotmae))
+                if (System.IO.Directory.Exists(oldPath))
                 {
-                    if (System.IO.Directory.Exists(choatmae))
+                    if (System.IO.Directory.Exists(newPath))
                     {
                         DialogResult r = MessageBox.Show("同名のフォルダーが存在しています！\n処理を中断しますか？", "Quavaza Warning", MessageBoxButtons.YesNo);
                         if (r == DialogResult.Yes)
@@ -108,7 +108,7 @@ namespace Quavaza
                     {
                         try
                         {
-                            System.IO.Directory.Move(chotmae, choatmae);
+                            System.IO.Directory.Move(oldPath, newPath);
                         }
                         catch (Exception err)
                         {
@@ -123,7 +123,7 @@ namespace Quavaza
                 else
                 {
                     // A change of letter case alone finds the entry itself where case is ignored.
-                    if (System.IO.File.Exists(choatmae) && string.Compare(chotmae, choatmae, true) != 0)
+                    if (System.IO.File.Exists(newPath) && string.Compare(oldPath, newPath, true) != 0)
                     {
                         DialogResult r = MessageBox.Show("同名のファイルが存在しています！\n処理を中断しますか？", "Quavaza Warning", MessageBoxButtons.YesNo);
                         if (r == DialogResult.Yes)
@@ -135,7 +135,7 @@ namespace Quavaza
                     {
                         try
                         {
-                            System.IO.File.Move(chotmae, choatmae);
+                            System.IO.File.Move(oldPath, newPath);
                         }
                         catch (Exception err)
                         {
