@@ -90,8 +90,7 @@ namespace Quavaza
                 if (s == "") return s;
                 // The leading dot is dropped and the rest upper-cased, so "photo.Jpg" gives "JPG"
                 // and a bare "file." gives "".
-                string s2 = s.Substring(1);
-                return s2.ToUpper();
+                return s.Substring(1).ToUpper();
             }
         }
         public System.Drawing.Image Read()
