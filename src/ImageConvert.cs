@@ -214,7 +214,7 @@ ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
             int[,] p = new int[3, 3];
             int[,] filter = new int[3, 3];
             int total = 1;
-            int R_;
+            int ii;
             int x = b.Width - 1;
             int y = b.Height - 1;
 
@@ -254,7 +254,7 @@ ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
                 // after that one channel.
                 if (yuv) pass = 0;
                 nc = (byte*)data.Scan0 + pass;
-                for (R_ = 0; R_ < b.Width; R_++) temp[R_] = nc[R_ * 3];
+                for (ii = 0; ii < b.Width; ii++) temp[ii] = nc[ii * 3];
                 // Top and left edges are filled by repeating the current pixel, as the right and
                 // bottom edges are below.
                 p[1, 0] = p[2, 0] = nc[0];
@@ -419,8 +419,8 @@ PixelFormat.Format24bppRgb);
                         // byte.
                         nc[0] = (byte)((int)Math.Sqrt(r * r + g * g) / total); // モノクロ
                         nc += 3;
-                        for (int j_ = 0; j_ < 3; j_++) dataP[0, j_] = dataP[1, j_];
-                        for (int j_ = 0; j_ < 3; j_++) dataP[1, j_] = dataP[2, j_];
+                        for (int k = 0; k < 3; k++) dataP[0, k] = dataP[1, k];
+                        for (int k = 0; k < 3; k++) dataP[1, k] = dataP[2, k];
                     }
                     nc = (byte*)data.Scan0 + Offset * (j + 1) + pass;
                     dataP[1, 0] = temp[0];
@@ -554,8 +554,8 @@ PixelFormat.Format24bppRgb);
                     nc[0] = (byte)((int)Math.Sqrt(r * r + g * g) / total); // モノクロ
                     nc[1] = nc[2] = nc[0];
                     nc += 3;
-                    for (int j_ = 0; j_ < 3; j_++) dataP[0, j_] = dataP[1, j_];
-                    for (int j_ = 0; j_ < 3; j_++) dataP[1, j_] = dataP[2, j_];
+                    for (int k = 0; k < 3; k++) dataP[0, k] = dataP[1, k];
+                    for (int k = 0; k < 3; k++) dataP[1, k] = dataP[2, k];
                 }
                 nc = (byte*)data.Scan0 + Offset * (j + 1);
                 dataP[1, 0] = temp[0];
