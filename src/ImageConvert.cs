@@ -148,7 +148,7 @@ b.Height), ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
             double B = -c / 20.0;
             byte* nc = (byte*)Scan0;
             byte r, g, nb;
-            int Offset_ = Offset - b.Width * pixelSize;
+            int nOffset = Offset - b.Width * pixelSize;
             for (int j = 0; j < b.Height; ++j)
             {
                 for (int i = 0; i < b.Width; ++i)
@@ -163,7 +163,7 @@ b.Height), ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
                     nc[0] = (byte)(B * r + B * g + A * nb);
                     nc += pixelSize;
                 }
-                nc += Offset_;
+                nc += nOffset;
             }
             b.UnlockBits(data);
             return true;
@@ -181,7 +181,7 @@ ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
             int t;
             byte* nc = (byte*)Scan0;
             int XByte = b.Width * 3;
-            int Offset_ = Offset - XByte;
+            int nOffset = Offset - XByte;
             for (int j = 0; j < b.Height; ++j)
             {
                 for (int i = 0; i < XByte; ++i)
@@ -190,7 +190,7 @@ ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
                     nc[0] = (byte)t;
                     ++nc;
                 }
-                nc += Offset_;
+                nc += nOffset;
             }
             b.UnlockBits(data);
             return true;
@@ -634,7 +634,7 @@ ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
             byte* nc = (byte*)Scan0; // NewColor
 
             int XByte = b.Width * 3;
-            int Offset_ = Offset - XByte;
+            int nOffset = Offset - XByte;
 
             for (int YB = 0; YB < b.Height; ++YB)
             {
@@ -648,7 +648,7 @@ ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
                     nc[0] = (byte)k;
                     ++nc;
                 }
-                nc += Offset_;
+                nc += nOffset;
             }
             b.UnlockBits(data);
             return true;
