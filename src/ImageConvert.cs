@@ -113,19 +113,19 @@ ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
             int stride = data.Stride;
             IntPtr ptrFirstPixel = data.Scan0;
             byte* nc = (byte*)ptrFirstPixel;
-            int r, g, nb;
+            int y, u, v;
             int Offset = stride - b.Width * pixelSize;
             for (int j = 0; j < b.Height; ++j)
             {
                 for (int i = 0; i < b.Width; ++i)
                 {
-                    r = nc[0];
+                    y = nc[0];
                     // The sbyte casts restore the negative U and V that ToYUV wrapped into bytes.
-                    g = (sbyte)nc[1];
-                    nb = (sbyte)nc[2];
-                    nc[2] = (byte)(r + 1.402 * nb);
-                    nc[1] = (byte)(r - 0.344 * g - 0.714 * nb);
-                    nc[0] = (byte)(r + 1.772 * g);
+                    u = (sbyte)nc[1];
+                    v = (sbyte)nc[2];
+                    nc[2] = (byte)(y + 1.402 * v);
+                    nc[1] = (byte)(y - 0.344 * u - 0.714 * v);
+                    nc[0] = (byte)(y + 1.772 * u);
                     nc += 3;
                 }
                 nc += Offset;
