@@ -238,7 +238,7 @@ namespace Quavaza
 
             this.ButtonDirName.Left =  wWidth - this.ButtonDirName .Width - this.mPadding;
             this.textBoxDirName.Width = 
-                (int)(ButtonDirName.Left  - this.mPadding * 2 );
+                ButtonDirName.Left  - this.mPadding * 2;
 
             this.buttonCancel.Location = new System.Drawing.Point(wWidth - this.buttonCancel.Width - mPadding,
             ClientSize.Height - this.buttonCancel.Height - mPadding);
@@ -246,7 +246,7 @@ namespace Quavaza
                 this.buttonCancel.Top);
 
             this.label4.Top = this.numericUpDownQuality.Top = 
-                (int)(this.buttonOK.Top - this.numericUpDownQuality.Height - this.mPadding);
+                this.buttonOK.Top - this.numericUpDownQuality.Height - this.mPadding;
 
             this.listBoxEncoder.Top = this.numericUpDownQuality.Top - this.listBoxEncoder.Height - this.mPadding;
             this.label3.Top = this.listBoxEncoder.Top - this.label3.Height - this.mPadding / 4;
