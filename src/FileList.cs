@@ -1493,7 +1493,7 @@ namespace Quavaza
 		    for (i = mDirMax; i < mList.Count; i++)
 		    {
 			    Cell v;
-			    v = (Cell) mList[i];
+			    v = mList[i];
 			    if (v.FullName == fname)
 			    {
 				    break;
@@ -2021,7 +2021,7 @@ namespace Quavaza
                 int DriveType;
                 int MediaType;
                 foreach (ManagementObject mo in ms) {
-                    item = (ManagementObject)mo;
+                    item = mo;
                     item.Get();
                     wk = item["Name"]?.ToString() + " " +
                         item["VolumeName"]?.ToString() + " " +
@@ -3267,13 +3267,13 @@ namespace Quavaza
             Cell c;
             for (i = 0; i < mDirMax; i++)
             {
-                c = (Cell)mList[i];
+                c = mList[i];
                 z.Add(c);
             }
 
             for (i = mDirMax; i < mList.Count; i++)
             {
-                c = (Cell)mList[i];
+                c = mList[i];
 
                 if (f.FileName.Text != "")
                 {	// ファイルネームチェック
@@ -3538,12 +3538,12 @@ namespace Quavaza
             // Returns the first entry with exactly this name, or null.
             for (int i = 0; i < list.Count; i++)
             {
-                Cell c = (Cell)list[i];
+                Cell c = list[i];
                 if (c.Name == name)
                     return c;
             }
 
-            return (Cell)null;
+            return null;
         }
 
         //----------------------------------------------
@@ -3753,7 +3753,7 @@ namespace Quavaza
 						for (int i = 0; i < max; i++)
 						{
 							if (mSelectedList.Count > 1)
-								c = mList[(int)mSelectedList[i]];
+								c = mList[mSelectedList[i]];
 							else
 								c = mList[i];
 
@@ -3836,7 +3836,7 @@ namespace Quavaza
                     }
 
                     if (mSelectedList.Count > 1)
-                        c = mList[(int)mSelectedList[i]];
+                        c = mList[mSelectedList[i]];
                     else
                         c = mList[i];
 
@@ -3959,7 +3959,7 @@ namespace Quavaza
             string[] names = new string[n];
             for (int i = 0; i < n; i++)
             {
-                names[i] = (string)((Cell)mList[(int)mSelectedList[i]]).FullName;
+                names[i] = mList[mSelectedList[i]].FullName;
             }
 
             FormFileTikan d = new FormFileTikan(names);
@@ -3984,7 +3984,7 @@ namespace Quavaza
             string[] nn = new string[n];
             for (int i = 0; i < n; i++)
             {
-                nn[i] = (string)((Cell)mList[(int)mSelectedList[i]]).FullName;
+                nn[i] = mList[mSelectedList[i]].FullName;
             }
 
             ImageConvert(nn);
@@ -4003,7 +4003,7 @@ namespace Quavaza
                     SetCurrent(mFiler.mDirName, true);
                     for (int i = 0; i < mList.Count; i++)
                     {
-                        if (((Cell)mList[i]).FullName == x.mFileNamesout[0])
+                        if (mList[i].FullName == x.mFileNamesout[0])
                         {
                             mCurrentIndex = i;
                             break;
@@ -4072,7 +4072,7 @@ namespace Quavaza
             }
             // Only the first selected entry is passed, in quotes. On .NET, Process.Start(string,
             // string) does not go through the shell, so Command must name a program.
-            string sname = ((Cell)mList[(int)mSelectedList[0]]).FullName;
+            string sname = mList[mSelectedList[0]].FullName;
 
             try
             {
