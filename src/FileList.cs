@@ -471,8 +471,8 @@ namespace Quavaza
             // 5, mStartRow 3 and a click at (250, 300) give y 2, column 2, idx (3 + 2) * 5 + 2 =
             // 27. In list mode mColMax is 1.
             int y = (e.Y - mTop) / mCellH;
-            int row = (e.X) / mCellW;
-            int idx = (mStartRow + y) * mColMax + row;
+            int col = (e.X) / mCellW;
+            int idx = (mStartRow + y) * mColMax + col;
             mMouseDownIndex = idx;	// マウスダウンしたインデックスを記録（ドラッグドロップ用）
 
             // Index 0 (the parent folder, or the first drive) is never combined with other
@@ -1396,11 +1396,11 @@ namespace Quavaza
         public void ListPageUp()
         {
             // まずは端どまりの行数
-            int idx = mCurrentIndex / mColMax;
+            int row = mCurrentIndex / mColMax;
             // The first Page Up goes to the top visible row in the same column; from there it
             // moves a full screen. Example: mColMax 4, cursor 50 and mStartRow 10 give row 12 and
             // x 2, so Up(8) lands on 42.
-            int x = idx - mStartRow;
+            int x = row - mStartRow;
             if (x > 0)
                 Up(x * mColMax);
             else
@@ -3357,13 +3357,13 @@ namespace Quavaza
             Sort(3);	// サイズ順でソートする
 
             // 重複ファイルのリスト
-            List<Cell> keepList = new List<Cell>();
+            List<Cell> dupList = new List<Cell>();
 
             // 親フォルダーだけ先頭に登録しておく
             Cell c;
             // Index 0 of the result is the parent entry, so the list keeps its usual layout and
             // the found files start at 1.
-            keepList.Add(mList[0]);
+            dupList.Add(mList[0]);
 
             // １番最初のレコードを準備
             progress.Value = mDirMax;
@@ -3415,7 +3415,7 @@ namespace Quavaza
                 }
 
                 progress.Value = x;
-                progress.Message = msg + "(" + x + "/" + progress.Maximum + ")　重複ファイル：" + (keepList.Count - 1);
+                progress.Message = msg + "(" + x + "/" + progress.Maximum + ")　重複ファイル：" + (dupList.Count - 1);
 
                 // An unreadable file ends the check with its error, and closes the progress.
                 try
@@ -3458,11 +3458,11 @@ namespace Quavaza
                 // 新しいファイルを比較元に残し、古いほうを重複ファイルとする
                 if (c.LastWriteTime >= r.LastWriteTime)
                 {
-                    keepList.Add(r);
+                    dupList.Add(r);
                 }
                 else
                 {
-                    keepList.Add(c);
+                    dupList.Add(c);
                     c = r;
                     buf1 = buf2;
                 }
@@ -3471,14 +3471,14 @@ namespace Quavaza
 
             progress.Dispose();
 
-            if (keepList.Count == 1)
+            if (dupList.Count == 1)
             {
                 MessageBox.Show("重複ファイルは有りませんでした。", "重複ファイルチェック");
                 return;
             }
 
             // 重複ファイルリストを表示
-            mList = keepList;
+            mList = dupList;
             mCurrentIndex = 0;
             mSaveCurrentIndex = -1;
             mSaveStartRow = -1;
@@ -4061,9 +4061,9 @@ namespace Quavaza
             }
 
             // 登録されたプログラムに選択ファイルを渡して起動する
-            string x0 = mConfig.userMenus[i].Command;
-            if (x0 == null) return;
-            if (x0 == "") return;
+            string command = mConfig.userMenus[i].Command;
+            if (command == null) return;
+            if (command == "") return;
 
             if (mSelectedList.Count < 1)
             {
@@ -4076,7 +4076,7 @@ namespace Quavaza
 
             try
             {
-                Process.Start(x0, "\"" + sname + "\"");
+                Process.Start(command, "\"" + sname + "\"");
             }
             catch (Exception exX)
             {
