@@ -690,8 +690,7 @@ namespace Quavaza
             if (mCurrentIndex == mSaveCurrentIndex &&
                 mMouseDown.Button == MouseButtons.Left)
             {
-                int d = System.Environment.TickCount - mSaveTime;
-                if (d < 1000)
+                if (System.Environment.TickCount - mSaveTime < 1000)
                 {
                     ListEnter(true);
                 }
@@ -1492,9 +1491,7 @@ namespace Quavaza
 		    // selection stay as they were.
 		    for (i = mDirMax; i < mList.Count; i++)
 		    {
-			    Cell v;
-			    v = mList[i];
-			    if (v.FullName == fname)
+			    if (mList[i].FullName == fname)
 			    {
 				    break;
 			    }
@@ -3101,12 +3098,11 @@ namespace Quavaza
             // can load it. Other files are read whole into memory first, so the Bitmap does not
             // hold the file open. The MemoryStream stays undisposed because GDI+ needs the stream
             // for the Bitmap's lifetime.
-            string ext = c.FullName.Substring(c.FullName.LastIndexOf(".") + 1);
-            string ext2 = ext.ToUpper();
+            string ext = c.FullName.Substring(c.FullName.LastIndexOf(".") + 1).ToUpper();
             try
             {
                 Image im;
-                if (ext2 == "WEBP")
+                if (ext == "WEBP")
                 {
                     using (var tempImg = SixLabors.ImageSharp.Image.Load(c.FullName))
                     {
@@ -3184,11 +3180,9 @@ namespace Quavaza
 
             if (mCurrentIndex >= 0)
             {	// ソート結果で現在のファイル位置を見つける
-                Cell c;
                 for (int i = 1; i < mList.Count; i++)
                 {
-                    c = mList[i];
-                    if (c.Name != cname) continue;
+                    if (mList[i].Name != cname) continue;
                     mCurrentIndex = i;
                     break;
                 }
@@ -3226,11 +3220,9 @@ namespace Quavaza
             if (mCurrentIndex >= 0)
             {
                 // ソート結果で現在のファイル位置を見つける
-                Cell c;
                 for (int i = 1; i < mList.Count; i++)
                 {
-                    c = mList[i];
-                    if (c.Name != cname) continue;
+                    if (mList[i].Name != cname) continue;
                     mCurrentIndex = i;
                     break;
                 }
